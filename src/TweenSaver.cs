@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Keeps a UITween reference on a GameObject, set in the Inspector.
+/// </summary>
+public class TweenSaver : MonoBehaviour
+{
+    public UITween tween;
+}
