@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using milaTor.Widget;
 
 /// <summary>
 /// Keeps a UITween reference on a GameObject, set in the Inspector.

@@ -1,0 +1,28 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+namespace BRAVONIA.UI
+{
+    /// <summary>
+    /// Coin burst on a shop row: the object pops from zero to its scale, then hides and calls back.
+    /// Runs on unscaled time.
+    /// </summary>
+    public class CoinExplode : MonoBehaviour
+    {
+        public float duration = 0.5f;
+
+        public void PlayAnim(Action callback)
+        {
+            Vector3 scale = transform.localScale;
+            gameObject.SetActive(true);
+            transform.localScale = Vector3.zero;
+            transform.DOScale(scale, duration).SetEase(Ease.OutExpo).SetUpdate(true).OnComplete(() =>
+            {
+                gameObject.SetActive(false);
+                transform.localScale = scale;
+                if (callback != null)
+                    callback();
+            });
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameDataEditor;
+using UnityEngine;
+namespace BRAVONIA.UI
+{
+    public static class FirstPurchaseControl
+    {
+        /// <summary>
+        /// An active copy of prefab under parent, keeping the prefab's local scale.
+        /// </summary>
+        public static GameObject CopyObj(GameObject prefab, Transform parent)
+        {
+            GameObject obj = Object.Instantiate(prefab);
+            obj.transform.SetParent(parent, false);
+            obj.transform.localScale = prefab.transform.localScale;
+            obj.SetActive(true);
+            return obj;
+        }
+
+        /// <summary>
+        /// Orders items by the position of their Key in the game data's display order (the outlets
+        /// order with useOutLetsOrder). With cullByOrder, items not in the order are dropped;
+        /// otherwise they follow the listed ones in their old order.
+        /// </summary>
+        public static void SortListOrder<T>(ref List<T> list, bool useOutLetsOrder, bool cullByOrder) where T : IGDEData
+        {
+            GDEGameData gameData = Main.Sington().GetData();
+            List<string> order = useOutLetsOrder ? gameData.firstPurchaseOutletsOrder : gameData.firstPurchaseOrder;
+            List<T> result = list.Where(x => order.Contains(x.Key)).OrderBy(x => order.IndexOf(x.Key)).ToList();
+            if (!cullByOrder)
+                result.AddRange(list.Where(x => !order.Contains(x.Key)));
+            list = result;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarHull : MonoBehaviour
+{
+	public BloodShowOut blood;
+}

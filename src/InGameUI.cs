@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InGameUI : MonoBehaviour
+{
+	public FadeImageDisplay fadeImageDisplay;
+}

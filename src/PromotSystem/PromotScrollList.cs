@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace PromotSystem
+{
+    /// <summary>
+    /// A scrolling list of promoted games: infos are the games shown, one element each.
+    /// </summary>
+    public class PromotScrollList : MonoBehaviour
+    {
+        public ScrollRect scrollRect;
+        public List<PromotGameInfo> infos = new List<PromotGameInfo>();
+    }
+}
