@@ -36,12 +36,12 @@ static class Program
 
         GameObject road = new GameObject("Road");
         road.layer = LayerMask.NameToLayer("Road");
-        road.transform.position = new Vector3(100, -1, 0);
+        road.transform.position = new Vector3(100, -1.5f, 0);
         road.AddComponent<BoxCollider2D>().size = new Vector2(400, 2);
 
         GameObject car = new GameObject("carbody1");
         car.layer = LayerMask.NameToLayer("Car");
-        car.transform.position = new Vector3(0, 1, 0);
+        car.transform.position = new Vector3(0, 0.5f, 0);
         car.AddComponent<Rigidbody2D>();
         car.AddComponent<BoxCollider2D>().size = new Vector2(3, 1);
         Wheel(car, "wheelBack", -1.2f);
@@ -70,7 +70,7 @@ static class Program
         station.SetStationPosition(60);
 
         GameObject park = new GameObject("ParkStage");
-        park.transform.position = new Vector3(45, 1, 0);
+        park.transform.position = new Vector3(45, 0.5f, 0);
         BoxCollider2D parkTrigger = park.AddComponent<BoxCollider2D>();
         parkTrigger.size = new Vector2(4, 10);
         parkTrigger.isTrigger = true;

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using PromotSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PromotTests
+{
+    public PromotTests() { Host.Reset(); }
+
+    [Fact]
+    public void MoreGamesListShowsWhenListReadyAndIsDestroyedOnClose()
+    {
+        PromotSystemManagers.Instance().Init(false);
+        var list = PromotMoreGamesList.Instance();
+        Assert.Equal("PromotMoreGamesList", list.name);
+        Assert.Same(list, PromotMoreGamesList.Instance());
+        list.InitWithCheckTimeout();
+        Assert.True(list.gameObject.activeSelf); Assert.False(list.rootItem.activeSelf);
+        int ok = 0, fail = 0;
+        list.ShowAndCheckAfterTimeout(() => ok++, () => fail++);
+        Host.Run(0.1f);
+        Assert.True(PromotSystemManagers.Instance().hasLoadPromotGameList);
+        Assert.Equal(new[] { "com.example.promotgame1", "com.example.promotgame2", "com.example.promotgame3" },
+            PromotSystemManagers.Instance().games.ConvertAll(g => g.bundle));
+        Assert.True(list.InShowingPromotMoregameList);
+        Assert.Equal(Application.productName, list.gameTitles[0].text);
+        Assert.Equal(0f, Time.timeScale);                     // the shown list freezes game time
+        list.CloseGameList(); list.CloseGameList();
+        Assert.Equal(1, ok); Assert.Equal(0, fail);
+        Assert.Equal(1f, Time.timeScale);
+        Host.Run(0.6f);
+        Assert.True(list == null);
+        Assert.NotSame(list, PromotMoreGamesList.Instance());
+    }
+
+    [Fact]
+    public void MoreGamesListFailsAfterTimeoutOrAtOnceWhenForced()
+    {
+        PromotSystemManagers.Instance().listUrl = "file:///no/such/list_{0}.txt";
+        PromotSystemManagers.Instance().Init(false);
+        var list = PromotMoreGamesList.Instance();
+        int ok = 0, fail = 0;
+        list.InitWithCheckTimeout(1f);
+        list.ShowAndCheckAfterTimeout(() => ok++, () => fail++);
+        Host.Run(0.9f);
+        Assert.Equal(0, fail); Assert.True(list.gameObject.activeSelf);
+        Host.Run(0.3f);
+        Assert.Equal(1, fail); Assert.Equal(0, ok);
+        Assert.False(list.gameObject.activeSelf); Assert.False(list == null);   // hidden, kept
+        list.InitWithCheckTimeout(5f);
+        list.ShowAndCheckRightNow(() => ok++, () => fail++);
+        Assert.Equal(2, fail); Assert.False(list.gameObject.activeSelf);
+        Host.Run(1f);
+        Assert.Equal(2, fail); Assert.Equal(0, ok);
+    }
+
+    static DropDownItem Drop(string name)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<Dropdown>();
+        return go.AddComponent<DropDownItem>();
+    }
+
+    static void Pick(DropDownItem d, string entry) => d.dropdown.value = d.itemList.IndexOf(entry);
+
+    [Fact]
+    public void DemoControlsDriveManagerBannerMoreGamesListAndMessageBox()
+    {
+        var demo = new GameObject("demo").AddComponent<PromotSystemDemo>();
+        demo.platform = Drop("platform"); demo.bundleDrowDown = Drop("bundle");
+        demo.bannerType = Drop("type"); demo.bannerPosition = Drop("position");
+        demo.bannerAdItem = new GameObject("banner").AddComponent<SDKBannerAdComponent>();
+        demo.CullInstallFlagToggle = new GameObject("cull").AddComponent<Toggle>();
+        demo.bundleInput = new GameObject("in").AddComponent<InputField>();
+        Host.Run(1.1f);
+        var manager = demo.manager;
+        Assert.Same(PromotSystemManagers.Instance(), manager);
+        Assert.Equal("Android", demo.platform.Value);
+        Assert.Equal(new List<string> { "Banner", "SmartBanner", "MediumRectangle" }, demo.bannerType.itemList);
+
+        Pick(demo.platform, "IOS");
+        Host.Step();
+        Assert.Equal(PromotPlatformType.IOS, manager.platform);
+        Assert.Equal(new[] { "com.example.promotgame3", "com.example.promotgame1" }, manager.games.ConvertAll(g => g.bundle));
+        demo.bundleInput.text = "com.example.promotgame3";
+        demo.AddBundle();
+        Pick(demo.bundleDrowDown, "com.example.promotgame3");
+        Host.Step();
+        Assert.Equal("com.example.promotgame3", manager.bundle);
+        Assert.Equal(new[] { "com.example.cardriving", "com.example.promotgame1" }, manager.games.ConvertAll(g => g.bundle));
+
+        Pick(demo.bannerType, "MediumRectangle"); Pick(demo.bannerPosition, "Top");
+        Assert.Equal(SDKBannerAdComponent.BannerSize.MediumRectangle, demo.bannerAdItem.ShowOption.Size);
+        Assert.Equal(SDKBannerAdComponent.BannerPosition.Top, demo.bannerAdItem.ShowOption.Position);
+        Assert.True(demo.bannerAdItem.bannerShown);
+        demo.HideBannerAd(); Assert.False(demo.bannerAdItem.bannerShown);
+        demo.CullInstallFlagToggle.isOn = true; Assert.True(manager.cullInstalledGames);
+
+        demo.MoreGameList_ShowWithDelay();
+        Host.Step();
+        Assert.True(PromotMoreGamesList.Instance().InShowingPromotMoregameList);
+        PromotMoreGamesList.Instance().CloseGameList();
+        var box = MessageBox.Instance();
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Equal("Show MoreGameList With forceTimeOut:False Success", box.infoText.text);
+        box.button.onClick.Invoke();
+        Assert.False(box.gameObject.activeSelf);
+        Host.Run(0.6f);
+
+        manager.listUrl = "file:///no/such/list_{0}.txt"; demo.Init();
+        demo.MoreGameList_ShowAndCheck(true);
+        Assert.Equal("Show MoreGameList With forceTimeOut:True Fail", box.infoText.text);
+        Assert.True(box.gameObject.activeSelf);
+    }
+}
