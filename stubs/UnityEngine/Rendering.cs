@@ -203,6 +203,8 @@ namespace UnityEngine
         public float pitch = 1f;
         public float volume = 1f;
         public bool loop;
+        public bool mute;
+        public float panStereo;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -242,6 +244,14 @@ namespace UnityEngine.Video
     {
         public delegate void EventHandler(VideoPlayer source);
         public event EventHandler loopPointReached;
+        readonly HashSet<ushort> mutedTracks = new HashSet<ushort>();
+
+        public void SetDirectAudioMute(ushort trackIndex, bool mute)
+        {
+            if (mute) mutedTracks.Add(trackIndex); else mutedTracks.Remove(trackIndex);
+        }
+
+        public bool GetDirectAudioMute(ushort trackIndex) { return mutedTracks.Contains(trackIndex); }
 
         public string url;
         public bool isLooping;

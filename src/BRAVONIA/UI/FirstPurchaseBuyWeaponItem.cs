@@ -1,5 +1,3 @@
-using UnityEngine;
-using UnityEngine.UI;
 using GDEItemData = GameDataEditor.GDEItemData;
 namespace BRAVONIA.UI
 {
@@ -17,22 +15,6 @@ namespace BRAVONIA.UI
     {
         public ProductType type;
         public GDEItemData data;
-        public string itemAnalyticsKey = "";
-        public Text priceText;
-        public Image icon;
-        public Button buyButton;
-
-        void Start()
-        {
-            buyButton.onClick.AddListener(ClickBuy);
-        }
-
-        public void ClickBuy()
-        {
-            AnalyticsEvent.LogEventCount(itemAnalyticsKey, "tap times {0}");
-            FirstPurchaseSingleton.instance.allowFirstPurchaseThisTime = allowFirstPurchaseReward;
-            SDKManager.Instance().BillItem(this, targetUnlockItem.purchaseId, !allowFirstPurchaseReward);
-        }
 
         public override void BuySucceeded()
         {
@@ -43,13 +25,7 @@ namespace BRAVONIA.UI
         public void FillInfo(GDEItemData _data)
         {
             data = _data;
-            CheckTargetUnlockItem(data.unLockItem);
-            priceText.text = UnlockTypePanel.GetUsdPriceString(targetUnlockItem.usd);
-            if (icon != null)
-            {
-                icon.sprite = UnlockTypePanel.GetIcon(UnlockTypePanel.iconFolder + data.Key);
-                icon.SetNativeSize();
-            }
+            FillRow(data.unLockItem, data.Key);
         }
 
         public void SetAnalyticsItemKey(string menuAnalyticsName)
