@@ -12,9 +12,6 @@ public class Main : MonoBehaviour
 	static Main single;
 	[Header("Key of the current scene item:")]
 	public string nowScene;
-	GDEUserData userData;
-	GDEGameData gameData;
-	List<GDEDailyMissionData> _dailyMissions;
 
 	public static Main Sington()
 	{
@@ -58,7 +55,6 @@ public class Main : MonoBehaviour
 	/// </summary>
 	public static List<T> GetDataList<T>(List<string> keys) where T : IGDEData, new()
 	{
-		Sington();
 		List<T> list = new List<T>();
 		for (int i = 0; i < keys.Count; i++)
 		{
@@ -106,32 +102,17 @@ public class Main : MonoBehaviour
 
 	public GDEUserData GetUserData()
 	{
-		if (userData == null)
-		{
-			userData = GetDataList<GDEUserData>()[0];
-		}
-		return userData;
+		return GetDataList<GDEUserData>()[0];
 	}
 
 	public GDEGameData GetData()
 	{
-		if (gameData == null)
-		{
-			gameData = GetDataList<GDEGameData>()[0];
-		}
-		return gameData;
+		return GetDataList<GDEGameData>()[0];
 	}
 
 	public List<GDEDailyMissionData> dailyMissions
 	{
-		get
-		{
-			if (_dailyMissions == null)
-			{
-				_dailyMissions = GetDataList<GDEDailyMissionData>();
-			}
-			return _dailyMissions;
-		}
+		get { return GetDataList<GDEDailyMissionData>(); }
 	}
 
 	public List<GDEMissionData> GetMissionsWithTypes(GDEMissionTypeData missionType)

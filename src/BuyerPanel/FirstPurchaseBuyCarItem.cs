@@ -1,4 +1,6 @@
 using BRAVONIA.UI;
+using UnityEngine;
+using UnityEngine.UI;
 using GDECarData = GameDataEditor.GDECarData;
 namespace BuyerPanel
 {
@@ -9,6 +11,22 @@ namespace BuyerPanel
     public class FirstPurchaseBuyCarItem : FirstPurchaseItem
     {
         public GDECarData carData;
+        public string itemAnalyticsKey = "";
+        public Text priceText;
+        public Image icon;
+        public Button buyButton;
+
+        void Start()
+        {
+            buyButton.onClick.AddListener(ClickBuy);
+        }
+
+        public void ClickBuy()
+        {
+            AnalyticsEvent.LogEventCount(itemAnalyticsKey, "tap times {0}");
+            FirstPurchaseSingleton.instance.allowFirstPurchaseThisTime = allowFirstPurchaseReward;
+            SDKManager.Instance().BillItem(this, targetUnlockItem.purchaseId, !allowFirstPurchaseReward);
+        }
 
         public override void BuySucceeded()
         {
@@ -19,7 +37,13 @@ namespace BuyerPanel
         public void FillInfo(GDECarData data)
         {
             carData = data;
-            FillRow(carData.unLockItem, carData.Key);
+            CheckTargetUnlockItem(carData.unLockItem);
+            priceText.text = UnlockTypePanel.GetUsdPriceString(targetUnlockItem.usd);
+            if (icon != null)
+            {
+                icon.sprite = UnlockTypePanel.GetIcon(UnlockTypePanel.iconFolder + carData.Key);
+                icon.SetNativeSize();
+            }
         }
 
         public void SetAnalyticsItemKey(string menuAnalyticsName)

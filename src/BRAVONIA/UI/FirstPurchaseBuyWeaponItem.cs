@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
 using GDEItemData = GameDataEditor.GDEItemData;
 namespace BRAVONIA.UI
 {
@@ -15,6 +17,22 @@ namespace BRAVONIA.UI
     {
         public ProductType type;
         public GDEItemData data;
+        public string itemAnalyticsKey = "";
+        public Text priceText;
+        public Image icon;
+        public Button buyButton;
+
+        void Start()
+        {
+            buyButton.onClick.AddListener(ClickBuy);
+        }
+
+        public void ClickBuy()
+        {
+            AnalyticsEvent.LogEventCount(itemAnalyticsKey, "tap times {0}");
+            FirstPurchaseSingleton.instance.allowFirstPurchaseThisTime = allowFirstPurchaseReward;
+            SDKManager.Instance().BillItem(this, targetUnlockItem.purchaseId, !allowFirstPurchaseReward);
+        }
 
         public override void BuySucceeded()
         {
@@ -25,7 +43,13 @@ namespace BRAVONIA.UI
         public void FillInfo(GDEItemData _data)
         {
             data = _data;
-            FillRow(data.unLockItem, data.Key);
+            CheckTargetUnlockItem(data.unLockItem);
+            priceText.text = UnlockTypePanel.GetUsdPriceString(targetUnlockItem.usd);
+            if (icon != null)
+            {
+                icon.sprite = UnlockTypePanel.GetIcon(UnlockTypePanel.iconFolder + data.Key);
+                icon.SetNativeSize();
+            }
         }
 
         public void SetAnalyticsItemKey(string menuAnalyticsName)
