@@ -16,8 +16,7 @@ public class Garage : MonoBehaviour
     void Awake()
     {
         single = this;
-        if (cars.Count == 0)
-            cars = Main.Sington().GetCarDataList(false);
+        cars = Main.Sington().GetCarDataList(false);
         garageLevel = Main.Sington().GetUserData().initGarageLevel;
     }
 }

@@ -13,7 +13,6 @@ public class ImageSpriteSizeSetter : MonoBehaviour
         if (image == null)
             image = GetComponent<Image>();
         image.sprite = sprite;
-        if (sprite != null)
-            image.SetNativeSize();
+        image.SetNativeSize();
     }
 }

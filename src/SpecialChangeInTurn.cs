@@ -12,8 +12,6 @@ public class SpecialChangeInTurn : MonoBehaviour
 
     public void ChangeNext()
     {
-        if (items.Count == 0)
-            return;
         nowIndex = (nowIndex + 1) % items.Count;
         for (int i = 0; i < items.Count; i++)
         {

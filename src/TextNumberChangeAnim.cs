@@ -5,7 +5,6 @@ using UnityEngine.UI;
 /// <summary>
 /// Counts a Text from one number to another on unscaled time. While counting it shows the whole
 /// part (or the formatter's text); it ends on headStr + the target, as written without animation.
-/// A new count on the same Text replaces the running one.
 /// </summary>
 public static class TextNumberChangeAnim
 {
@@ -16,14 +15,13 @@ public static class TextNumberChangeAnim
 
     public static void ChangeNumber(Func<float, string> format, Text text, float oldNumber, float targetNumber, float duration, string headStr)
     {
-        DOTween.Kill(text);
         float value = oldNumber;
         text.text = headStr + (format != null ? format(value) : ((int)value).ToString());
         DOTween.To(() => value, x =>
         {
             value = x;
             text.text = headStr + (format != null ? format(value) : ((int)value).ToString());
-        }, targetNumber, duration).SetId(text).SetUpdate(true).OnComplete(() =>
+        }, targetNumber, duration).SetUpdate(true).OnComplete(() =>
         {
             text.text = headStr + (format != null ? format(targetNumber) : targetNumber.ToString());
         });

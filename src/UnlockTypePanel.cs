@@ -8,7 +8,6 @@ using GDEShopData = GameDataEditor.GDEShopData;
 /// </summary>
 public static class UnlockTypePanel
 {
-    public const int coinUnlock = 1;
     public const int dollarUnlock = 2;
     public const int watchUnlock = 4;
     /// <summary>

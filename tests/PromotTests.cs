@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using PromotSystem;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,6 +54,30 @@ public class PromotTests
         Assert.Equal(2, fail); Assert.False(list.gameObject.activeSelf);
         Host.Run(1f);
         Assert.Equal(2, fail); Assert.Equal(0, ok);
+    }
+
+    [Fact]
+    public void MoreGamesListWithRequireResourceReadyWaitsForTheFirstGamesCachedResources()
+    {
+        foreach (var f in Directory.GetFiles(PromotCache.CachesDir, "promot_game*")) File.Delete(f);
+        var manager = PromotSystemManagers.Instance();
+        manager.Init(false);                                   // reads the list and copies each game's files to the cache
+        string banner2 = PromotCache.GetCachePath("promot_game2_banner.png");
+        Assert.True(File.Exists(banner2));
+        File.Delete(banner2);
+        var list = PromotMoreGamesList.Instance();
+        list.requireResourceReady = true;
+        list.landscapeResourceReadyConfig.Add(new PromotMoreGamesList.ResourceReadyConfig
+            { gameCount = 2, resourceTypes = new[] { PromotResourceType.Icon, PromotResourceType.Banner } });
+        list.InitWithCheckTimeout(5f);
+        list.ShowAndCheckAfterTimeout(null, null);
+        Host.Run(0.5f);
+        Assert.False(list.InShowingPromotMoregameList);       // game 2's banner is missing from the cache
+        manager.Init(true);                                    // copies it again
+        Host.Step();
+        Assert.True(list.InShowingPromotMoregameList);
+        list.landscapeResourceReadyConfig[0].gameCount = 3;    // game 3 has no banner
+        Assert.False(list.CheckGameResouceReadyCondition());
     }
 
     static DropDownItem Drop(string name)

@@ -18,7 +18,6 @@ namespace PromotSystem
         public Dropdown dropdown;
         public List<string> itemList = new List<string>();
         public DropDownItemEvent ValueChangeEvent = new DropDownItemEvent();
-        bool listening;
         bool initing;
 
         /// <summary>
@@ -82,15 +81,15 @@ namespace PromotSystem
             return false;
         }
 
+        void Awake()
+        {
+            GetDropdown().onValueChanged.AddListener(OnDropdownValueChanged);
+        }
+
         Dropdown GetDropdown()
         {
             if (dropdown == null)
                 dropdown = GetComponent<Dropdown>();
-            if (!listening)
-            {
-                listening = true;
-                dropdown.onValueChanged.AddListener(OnDropdownValueChanged);
-            }
             return dropdown;
         }
 

@@ -6,7 +6,7 @@ namespace PromotSystem
 {
     /// <summary>
     /// A tip box with one Text and one Button, built in code on first use and kept across level
-    /// loads. The button runs the callback given to ShowTip, or closes the box when there is none.
+    /// loads. The button runs the callback given to ShowTip.
     /// </summary>
     public class MessageBox : MonoBehaviour
     {
@@ -56,8 +56,6 @@ namespace PromotSystem
         {
             if (buttonCallback != null)
                 buttonCallback();
-            else
-                CloseMessageBox();
         }
     }
 }

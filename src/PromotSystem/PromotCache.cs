@@ -34,10 +34,7 @@ namespace PromotSystem
         {
             string path = GetCachePath(fileName);
             if (!skipWhenExists || !File.Exists(path))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
                 File.WriteAllBytes(path, data);
-            }
             return path;
         }
     }
@@ -68,10 +65,7 @@ namespace PromotSystem
         /// </summary>
         public static void SetActive(GameObject target, bool active)
         {
-            if (target != null && target.activeSelf != active)
-            {
-                target.SetActive(active);
-            }
+            UnlockTypePanel.ToggleOjectActive(target, active);
         }
     }
 }

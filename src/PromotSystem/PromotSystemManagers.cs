@@ -6,14 +6,13 @@ using UnityEngine;
 namespace PromotSystem
 {
     /// <summary>
-    /// One promoted game: its bundle, title and a resource file name per PromotResourceType (empty
-    /// when it has none).
+    /// One promoted game: its bundle and a resource file name per PromotResourceType (empty when it
+    /// has none).
     /// </summary>
     [System.Serializable]
     public class PromotGameInfo
     {
         public string bundle;
-        public string title;
         public string[] resources;
     }
 
@@ -93,15 +92,15 @@ namespace PromotSystem
                 PromotDebug.LogError("Load promot game list fail: " + url + " -> " + www.error);
                 yield break;
             }
-            // One game a line: bundle,title,icon,banner,video; '#' starts a comment line.
+            // One game a line: bundle,title,icon,banner,video (the title is only for the reader).
             foreach (string line in www.text.Split('\n'))
             {
                 string[] cells = line.Split(',');
                 for (int i = 0; i < cells.Length; i++)
                     cells[i] = cells[i].Trim();
-                if (cells.Length < 2 || cells[0].StartsWith("#") || cells[0] == bundle)
+                if (cells.Length < 2 || cells[0] == bundle)
                     continue;
-                PromotGameInfo info = new PromotGameInfo { bundle = cells[0], title = cells[1] };
+                PromotGameInfo info = new PromotGameInfo { bundle = cells[0] };
                 info.resources = new string[System.Enum.GetNames(typeof(PromotResourceType)).Length];
                 for (int i = 0; i < info.resources.Length; i++)
                     info.resources[i] = cells.Length > i + 2 ? cells[i + 2] : "";

@@ -1,4 +1,4 @@
-// Stand-in for the DOTween tweening library: tweens, eases, loops, delayed calls and the shortcut extensions the game uses.
+// Stand-in for the tweening library: tweens, eases, loops, delayed calls and the shortcut extensions the game uses.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,7 +10,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Linear, OutQuad, OutExpo }
+    public enum Ease { Linear, OutExpo }
     public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast }
 
@@ -21,19 +21,18 @@ namespace DG.Tweening
         internal float delay, duration, elapsed;
         internal int loops = 1;
         internal LoopType loopType;
-        internal Ease ease = Ease.OutQuad;
+        internal Ease ease = Ease.Linear;
         internal AnimationCurve curve;
-        internal bool ignoreTimeScale, relative, snapping, shortestAngles, started, active = true;
+        internal bool ignoreTimeScale, relative, shortestAngles, started, active = true;
         internal TweenCallback onUpdate, onComplete;
         internal Func<float[]> getter;
         internal Action<float[]> setter;
         internal float[] endValue, from, to;
 
-        /// <summary>Stops the tween where it is (or, with complete, jumps to its end first). OnComplete fires only when completing.</summary>
-        public void Kill(bool complete = false)
+        /// <summary>Stops the tween where it is; OnComplete does not fire.</summary>
+        public void Kill()
         {
             if (!active) return;
-            if (complete) Complete();
             active = false;
             DOTween.tweens.Remove(this);
         }
@@ -67,11 +66,7 @@ namespace DG.Tweening
             if (setter == null) return;
             float e = curve != null ? curve.Evaluate(t) : Eval(ease, t);
             var v = new float[from.Length];
-            for (int i = 0; i < v.Length; i++)
-            {
-                v[i] = from[i] + (to[i] - from[i]) * e;
-                if (snapping) v[i] = (float)Math.Round(v[i]);
-            }
+            for (int i = 0; i < v.Length; i++) v[i] = from[i] + (to[i] - from[i]) * e;
             setter(v);
             onUpdate?.Invoke();
         }
@@ -106,7 +101,6 @@ namespace DG.Tweening
         {
             switch (e)
             {
-                case Ease.OutQuad: return t * (2f - t);
                 case Ease.OutExpo: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
                 default: return t;
             }
@@ -149,25 +143,22 @@ namespace DG.Tweening
         internal static Tweener Make(object target, Func<float[]> get, Action<float[]> set, float[] end, float duration)
             => Add(new Tweener { target = target, getter = get, setter = set, endValue = end, duration = duration });
 
-        /// <summary>Kills every tween whose id or target is targetOrId; returns how many.</summary>
+        /// <summary>Kills every tween whose id or target is targetOrId (with complete, jumping each to its end first); returns how many.</summary>
         public static int Kill(object targetOrId, bool complete = false)
         {
             int n = 0;
             foreach (var t in tweens.ToArray())
-                if (t.active && (Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId))) { t.Kill(complete); n++; }
+                if (t.active && (Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId)))
+                {
+                    if (complete) t.Complete();
+                    t.Kill();
+                    n++;
+                }
             return n;
         }
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => Make(null, () => new[] { getter() }, v => setter(v[0]), new[] { endValue }, duration);
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-            => Make(null, () => new float[] { getter() }, v => setter((int)Math.Round(v[0])), new float[] { endValue }, duration);
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-            => Make(null, () => V(getter()), v => setter(V2(v)), V(endValue), duration);
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-            => Make(null, () => V(getter()), v => setter(V3(v)), V(endValue), duration);
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-            => Make(null, () => V(getter()), v => setter(C(v)), V(endValue), duration);
 
         internal static float[] V(Vector2 v) => new[] { v.x, v.y };
         internal static float[] V(Vector3 v) => new[] { v.x, v.y, v.z };
@@ -200,14 +191,15 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 
+    /// <summary>The snapping parameters are kept for the callers that pass them; every caller passes false, so values are never rounded.</summary>
     public static partial class ShortcutExtensions
     {
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
             => DOTween.Make(t, () => DOTween.V(t.localScale), v => t.localScale = DOTween.V3(v), DOTween.V(endValue), duration);
-        public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
-            => Snap(DOTween.Make(t, () => DOTween.V(t.position), v => t.position = DOTween.V3(v), DOTween.V(endValue), duration), snapping);
+        public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
+            => DOTween.Make(t, () => DOTween.V(t.position), v => t.position = DOTween.V3(v), DOTween.V(endValue), duration);
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
-            => Snap(DOTween.Make(t, () => DOTween.V(t.localPosition), v => t.localPosition = DOTween.V3(v), DOTween.V(endValue), duration), snapping);
+            => DOTween.Make(t, () => DOTween.V(t.localPosition), v => t.localPosition = DOTween.V3(v), DOTween.V(endValue), duration);
         /// <summary>Fast: each Euler angle turns the short way (0 to 270 turns -90).</summary>
         public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
@@ -216,13 +208,13 @@ namespace DG.Tweening
             return tw;
         }
         public static Tweener DOAnchorPos3D(this RectTransform t, Vector3 endValue, float duration, bool snapping = false)
-            => Snap(DOTween.Make(t, () => DOTween.V(t.anchoredPosition3D), v => t.anchoredPosition3D = DOTween.V3(v), DOTween.V(endValue), duration), snapping);
-        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false)
-            => Snap(DOTween.Make(t, () => new[] { t.anchoredPosition.x }, v => t.anchoredPosition = new Vector2(v[0], t.anchoredPosition.y), new[] { endValue }, duration), snapping);
-        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false)
-            => Snap(DOTween.Make(t, () => new[] { t.anchoredPosition.y }, v => t.anchoredPosition = new Vector2(t.anchoredPosition.x, v[0]), new[] { endValue }, duration), snapping);
+            => DOTween.Make(t, () => DOTween.V(t.anchoredPosition3D), v => t.anchoredPosition3D = DOTween.V3(v), DOTween.V(endValue), duration);
+        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration)
+            => DOTween.Make(t, () => new[] { t.anchoredPosition.x }, v => t.anchoredPosition = new Vector2(v[0], t.anchoredPosition.y), new[] { endValue }, duration);
+        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration)
+            => DOTween.Make(t, () => new[] { t.anchoredPosition.y }, v => t.anchoredPosition = new Vector2(t.anchoredPosition.x, v[0]), new[] { endValue }, duration);
         public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
-            => Snap(DOTween.Make(t, () => DOTween.V(t.sizeDelta), v => t.sizeDelta = DOTween.V2(v), DOTween.V(endValue), duration), snapping);
+            => DOTween.Make(t, () => DOTween.V(t.sizeDelta), v => t.sizeDelta = DOTween.V2(v), DOTween.V(endValue), duration);
         public static Tweener DOColor(this Graphic g, Color endValue, float duration)
             => DOTween.Make(g, () => DOTween.V(g.color), v => g.color = DOTween.C(v), DOTween.V(endValue), duration);
         public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration)
@@ -230,10 +222,8 @@ namespace DG.Tweening
         public static Tweener DOFade(this CanvasGroup g, float endValue, float duration)
             => DOTween.Make(g, () => new[] { g.alpha }, v => g.alpha = v[0], new[] { endValue }, duration);
         public static Tweener DOFillAmount(this Image i, float endValue, float duration)
-            => DOTween.Make(i, () => new[] { i.fillAmount }, v => i.fillAmount = Mathf.Clamp01(v[0]), new[] { endValue }, duration);
+            => DOTween.Make(i, () => new[] { i.fillAmount }, v => i.fillAmount = v[0], new[] { endValue }, duration);
         /// <summary>Kills the tweens whose target is this component (a RectTransform is its object's transform).</summary>
         public static int DOKill(this Component c, bool complete = false) => DOTween.Kill(c, complete);
-
-        static Tweener Snap(Tweener t, bool snapping) { t.snapping = snapping; return t; }
     }
 }

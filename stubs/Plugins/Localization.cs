@@ -12,14 +12,6 @@ namespace I2.Loc
 
         static LocalizationManager() { Host.OnReset += () => translations = null; }
 
-        /// <summary>The translation of term, or null when it has none.</summary>
-        public static string GetTranslation(string term)
-        {
-            if (translations == null) Load();
-            string s;
-            return term != null && translations.TryGetValue(term, out s) ? s : null;
-        }
-
         static void Load()
         {
             translations = new Dictionary<string, string>();
@@ -39,15 +31,18 @@ namespace I2.Loc
         }
 
         /// <summary>What a term shows: its translation, or the term itself when it has none.</summary>
-        internal static string Show(string term) { return GetTranslation(term) ?? term; }
+        internal static string Show(string term)
+        {
+            if (translations == null) Load();
+            string s;
+            return translations.TryGetValue(term, out s) ? s : term;
+        }
     }
 
     /// <summary>Sets the Text on its own object to the translation of its term.</summary>
     public partial class Localize : MonoBehaviour
     {
         public string mTerm;
-
-        public string Term { get { return mTerm; } set { SetTerm(value); } }
 
         public void SetTerm(string term)
         {
@@ -99,7 +94,6 @@ namespace I2.Loc
         public void OnLocalize()
         {
             Text text = target as Text;
-            if (text == null) text = GetComponent<Text>();
             if (text == null || parameters == null) return;
             string format = string.IsNullOrEmpty(mTerm) ? "{0}" : LocalizationManager.Show(mTerm);
             text.text = string.Format(format, (object[])parameters);

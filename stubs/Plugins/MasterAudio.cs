@@ -1,14 +1,13 @@
-// Stand-in for the MasterAudio sound plugin: one AudioSource per sound group under a "MasterAudio" object; plays are logged.
+// Stand-in for the audio library: one AudioSource per sound group under a "MasterAudio" object; plays are logged.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace DarkTonic.MasterAudio
 {
-    /// <summary>What a play call did: SoundPlayed is false only for an empty group name (AudioSource is then null).</summary>
+    /// <summary>What a play call did: AudioSource is the group's source, null for an empty group name.</summary>
     public partial class PlaySoundResult
     {
-        public bool SoundPlayed;
         public AudioSource AudioSource;
     }
 
@@ -42,16 +41,12 @@ namespace DarkTonic.MasterAudio
         }
 
         /// <summary>Plays the group's source at the given volume (0..1) and pitch (default 1), after delaySoundTime seconds (scaled time) if set.</summary>
-        public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f)
-            => Play(sType, volumePercentage, pitch, delaySoundTime, null, null);
-
-        /// <summary>As PlaySound, with the group's source placed at position.</summary>
-        public static PlaySoundResult PlaySound3DAtVector3(string sType, Vector3 sourcePosition, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f)
-            => Play(sType, volumePercentage, pitch, delaySoundTime, sourcePosition, null);
+        public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f, float pitch = 1f, float delaySoundTime = 0f)
+            => Play(sType, volumePercentage, pitch, delaySoundTime, null);
 
         /// <summary>As PlaySound, with the group's source kept at sourceTrans's position each frame until stopped.</summary>
-        public static PlaySoundResult PlaySound3DFollowTransform(string sType, Transform sourceTrans, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f)
-            => Play(sType, volumePercentage, pitch, delaySoundTime, sourceTrans.position, sourceTrans);
+        public static PlaySoundResult PlaySound3DFollowTransform(string sType, Transform sourceTrans, float volumePercentage = 1f, float pitch = 1f, float delaySoundTime = 0f)
+            => Play(sType, volumePercentage, pitch, delaySoundTime, sourceTrans);
 
         /// <summary>Stops the group's source (and a pending delayed play).</summary>
         public static void StopAllOfSound(string sType)
@@ -63,7 +58,7 @@ namespace DarkTonic.MasterAudio
             src.Stop();
         }
 
-        static PlaySoundResult Play(string sType, float volume, float? pitch, float delay, Vector3? position, Transform target)
+        static PlaySoundResult Play(string sType, float volume, float pitch, float delay, Transform target)
         {
             if (string.IsNullOrEmpty(sType))
             {
@@ -72,15 +67,18 @@ namespace DarkTonic.MasterAudio
             }
             var src = Group(sType);
             src.volume = volume;
-            src.pitch = pitch ?? 1f;
+            src.pitch = pitch;
             follow.Remove(src);
-            if (target != null) follow[src] = target;
-            if (position.HasValue) src.transform.position = position.Value;
+            if (target != null)
+            {
+                follow[src] = target;
+                src.transform.position = target.position;
+            }
             playVersion.TryGetValue(src, out var v);
             playVersion[src] = ++v;
             if (delay > 0f) instance.StartCoroutine(PlayLater(src, sType, delay, v));
             else Begin(src, sType);
-            return new PlaySoundResult { SoundPlayed = true, AudioSource = src };
+            return new PlaySoundResult { AudioSource = src };
         }
 
         static IEnumerator PlayLater(AudioSource src, string sType, float delay, int version)

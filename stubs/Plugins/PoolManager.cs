@@ -1,4 +1,4 @@
-// Stand-in for the PoolManager object-pooling plugin (PoolManager.Pools, SpawnPool spawn/despawn with reuse).
+// Stand-in for the object pool library: PoolManager.Pools, SpawnPool spawn/despawn with reuse.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,9 +27,6 @@ namespace PathologicalGames
                 return pool;
             }
         }
-
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
-        public bool TryGetValue(string poolName, out SpawnPool pool) => pools.TryGetValue(poolName, out pool);
 
         /// <summary>Runs d whenever a pool of that name registers; at once if it already exists.</summary>
         public void AddOnCreatedDelegate(string poolName, Action<SpawnPool> d)
@@ -70,8 +67,8 @@ namespace PathologicalGames
 
         void OnDestroy() => PoolManager.Pools.Remove(this);
 
-        /// <summary>Spawns a copy of prefab at pos/rot (under parent, else under the pool) and returns its component of type T. Sends OnSpawned(pool).</summary>
-        public T Spawn<T>(T prefab, Vector3 pos, Quaternion rot, Transform parent = null) where T : Component
+        /// <summary>Spawns a copy of prefab at pos/rot under the pool and returns its component of type T. Sends OnSpawned(pool).</summary>
+        public T Spawn<T>(T prefab, Vector3 pos, Quaternion rot) where T : Component
         {
             Transform key = prefab.transform, inst = null;
             if (despawned.TryGetValue(key, out var list))
@@ -80,7 +77,7 @@ namespace PathologicalGames
                 if (list.Count > 0) { inst = list[0]; list.RemoveAt(0); }
             }
             if (inst == null) inst = ((GameObject)Instantiate(prefab.gameObject)).transform;
-            inst.SetParent(parent != null ? parent : transform, false);
+            inst.SetParent(transform, false);
             inst.position = pos;
             inst.rotation = rot;
             prefabOfSpawned[inst] = key;

@@ -5,10 +5,7 @@ namespace UnityEngine.EventSystems
     [RequireComponent(typeof(RectTransform))]
     public abstract partial class UIBehaviour : MonoBehaviour { }
 
-    public partial class EventSystem : MonoBehaviour
-    {
-        public static EventSystem current { get; set; }
-    }
+    public partial class EventSystem : MonoBehaviour { }
 
     public partial class BaseEventData
     {

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
         protected void RemoveCall(Delegate call) { listeners.RemoveAll(d => d.Equals(call)); }
         // A copy, so that a listener may add or remove listeners while the event runs.
         protected Delegate[] Calls() { return listeners.ToArray(); }
-
-        public void RemoveAllListeners() { listeners.Clear(); }
     }
 
     public partial class UnityEvent : UnityEventBase

@@ -101,7 +101,7 @@ namespace UnityEngine
         internal void MarkDead()
         {
             foreach (Transform ch in m_transform.children.ToArray()) ch.go.MarkDead();
-            foreach (Component c in components) { c.destroyed = true; (c as MonoBehaviour)?.StopAllCoroutines(); }
+            foreach (Component c in components) c.destroyed = true;
             destroyed = true;
             if (inScene) { all.Remove(this); inScene = false; }
         }
@@ -159,24 +159,15 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) l.Add(t);
             return l.ToArray();
         }
-        public Component[] GetComponents(Type type) => Collect(c => type.IsInstanceOfType(c), true, false).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            foreach (Component c in Collect(c => c is T, includeInactive, true)) return (T)(object)c;
+            foreach (Component c in Collect(c => c is T, includeInactive)) return (T)(object)c;
             return default;
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect(c => c is T, includeInactive, true).ConvertAll(c => (T)(object)c).ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Collect(c => type.IsInstanceOfType(c), includeInactive, true).ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect(c => c is T, includeInactive).ConvertAll(c => (T)(object)c).ToArray();
         // Type name without the "UnityEngine." prefix; base types match too.
-        public Component[] GetComponentsInChildren(string typeName, bool includeInactive) => Collect(c => Named(c.GetType(), typeName), includeInactive, true).ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-                if (t.go.ActiveInTree) { T c = t.go.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
+        public Component[] GetComponentsInChildren(string typeName, bool includeInactive) => Collect(c => Named(c.GetType(), typeName), includeInactive).ToArray();
 
         internal static bool Named(Type t, string n)
         {
@@ -184,19 +175,16 @@ namespace UnityEngine
             return false;
         }
 
-        List<Component> Collect(Predicate<Component> match, bool includeInactive, bool deep, List<Component> into = null)
+        List<Component> Collect(Predicate<Component> match, bool includeInactive, List<Component> into = null)
         {
             into = into ?? new List<Component>();
             if (!includeInactive && !ActiveInTree) return into;
             foreach (Component c in components) if (match(c)) into.Add(c);
-            if (deep) foreach (Transform ch in m_transform.children) ch.go.Collect(match, includeInactive, true, into);
+            foreach (Transform ch in m_transform.children) ch.go.Collect(match, includeInactive, into);
             return into;
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         // ---- messages ----
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {

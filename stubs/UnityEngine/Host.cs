@@ -35,7 +35,7 @@ namespace UnityEngine
             foreach (Component c in Snapshot())
                 if (!c.started && c.awoken && c.Live) { c.started = true; Msg.Call(c, "Start"); }
             Phase("FixedUpdate");
-            Physics2D.InternalStep(Time.fixedDeltaTime);
+            Physics2D.InternalStep(Time.deltaTime);
             Phase("Update");
             MonoBehaviour.RunCoroutines(false);
             MonoBehaviour.RunInvokes();
@@ -69,15 +69,10 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool held)
         {
             if (held && Input.held.Add(key)) Input.down.Add(key);
-            if (!held && Input.held.Remove(key)) Input.up.Add(key);
+            if (!held) Input.held.Remove(key);
         }
 
-        public static void SetMouseButton(int button, bool held)
-        {
-            if (held && !Input.mouse[button]) Input.mouseDown[button] = true;
-            if (!held && Input.mouse[button]) Input.mouseUp[button] = true;
-            Input.mouse[button] = held;
-        }
+        public static void SetMouseButton(int button, bool held) => Input.mouse[button] = held;
 
         public static Vector3 MousePosition { set => Input.mousePosition = value; }
         public static int TouchCount { set => Input.touchCount = value; }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
         sealed class Invocation { public MonoBehaviour mb; public string name; public double next, rate; }
 
-        public static void print(object message) => Debug.Log(message);
-
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -23,19 +21,13 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = this, first = routine };
+            Coroutine co = new Coroutine { owner = this };
             co.stack.Push(routine);
             running.Add(co);
             Advance(co);
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Finish(); }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in running.ToArray())
-                if (co.owner == this && co.first == routine) co.Finish();
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in running.ToArray()) if (co.owner == this) co.Finish();
@@ -97,8 +89,6 @@ namespace UnityEngine
             invokes.Add(new Invocation { mb = this, name = methodName, next = Time.now + time, rate = repeatRate });
         public void CancelInvoke() => invokes.RemoveAll(i => i.mb == this);
         public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.mb == this && i.name == methodName);
-        public bool IsInvoking() => invokes.Exists(i => i.mb == this);
-        public bool IsInvoking(string methodName) => invokes.Exists(i => i.mb == this && i.name == methodName);
 
         internal static void RunInvokes()
         {
@@ -125,7 +115,6 @@ namespace UnityEngine
         internal double until;
         internal int frame;
         internal bool done;
-        internal IEnumerator first;
         internal void Finish() { done = true; stack.Clear(); }
     }
 

@@ -18,7 +18,6 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => m_name;
         internal virtual void SetName(string v) => m_name = v;
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         internal static bool Alive(Object o) => (object)o != null && !o.destroyed;
@@ -83,44 +82,30 @@ namespace UnityEngine
         }
 
         // ---- Find ----
-        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-        public static T FindObjectOfType<T>() where T : Object { T[] a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
-        public static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            List<Object> res = new List<Object>();
+            List<T> res = new List<T>();
             foreach (GameObject g in GameObject.all.ToArray())
             {
                 if (!g.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(g)) res.Add(g);
-                foreach (Component c in g.components) if (type.IsInstanceOfType(c)) res.Add(c);
+                if (g is T t) res.Add(t);
+                foreach (Component c in g.components) if (c is T tc) res.Add(tc);
             }
             return res.ToArray();
         }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) => Clone(original, null, true, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
+        public static Object Instantiate(Object original) => Clone(original, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
-        static Object Clone(Object orig, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        // Copies a GameObject, or a component's GameObject, as a new root object in the scene.
+        static Object Clone(Object orig, Vector3? pos, Quaternion? rot)
         {
             if (!Alive(orig)) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject src = orig as GameObject ?? (orig as Component)?.gameObject;
-            if (src == null)
-            {
-                Object o = (Object)Copier.Create(orig.GetType());
-                Copier.CopyFields(orig, o, map, 0);
-                o.name = orig.name + "(Clone)";
-                return o;
-            }
+            GameObject src = orig as GameObject ?? ((Component)orig).gameObject;
             GameObject root;
             GameObject.building++;
             try
@@ -133,25 +118,12 @@ namespace UnityEngine
                         if (c is Behaviour b) ((Behaviour)kv.Value).m_enabled = b.m_enabled;
                     }
                 root.name = src.name + "(Clone)";
-                Transform st = src.transform, rt = root.transform;
-                if (parent != null && pos == null && !worldStays)
-                {
-                    rt.SetParent(parent, false);
-                    if (rt is RectTransform r && st is RectTransform s) r.anchoredPosition3D = s.anchoredPosition3D;
-                }
-                else
-                {
-                    rt.localPosition = pos ?? st.position;
-                    rt.localRotation = rot ?? st.rotation;
-                    if (parent != null) rt.SetParent(parent, true);
-                }
+                root.transform.localPosition = pos ?? src.transform.position;
+                root.transform.localRotation = rot ?? src.transform.rotation;
             }
             finally { GameObject.building--; }
-            if (parent == null || parent.gameObject.inScene)
-            {
-                root.Register();
-                if (root.activeInHierarchy) root.Activate();
-            }
+            root.Register();
+            if (root.activeInHierarchy) root.Activate();
             return map[orig] as Object;
         }
 

@@ -66,11 +66,10 @@ namespace UnityEngine
         internal virtual void Aabb(out Vector2 min, out Vector2 max) { min = max = Center; }
 
         // Nearest entry of a ray (unit dir) into the shape; a ray starting inside hits at 0.
-        internal virtual bool Ray(Vector2 o, Vector2 d, out float t, out Vector2 n)
+        internal virtual bool Ray(Vector2 o, Vector2 d, out float t)
         {
             Aabb(out Vector2 min, out Vector2 max);
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            n = Vector2.zero;
             for (int a = 0; a < 2; a++)
             {
                 float oa = a == 0 ? o.x : o.y, da = a == 0 ? d.x : d.y;
@@ -82,17 +81,12 @@ namespace UnityEngine
                 }
                 float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
                 if (t1 > t2) { float k = t1; t1 = t2; t2 = k; }
-                if (t1 > tmin)
-                {
-                    tmin = t1;
-                    float s = da > 0 ? -1f : 1f;
-                    n = a == 0 ? new Vector2(s, 0f) : new Vector2(0f, s);
-                }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
             }
             t = tmin;
             if (tmax < Math.Max(tmin, 0f)) return false;
-            if (tmin < 0f) { t = 0f; n = new Vector2(-d.x, -d.y); }
+            if (tmin < 0f) t = 0f;
             return true;
         }
 
@@ -138,20 +132,16 @@ namespace UnityEngine
             max = new Vector2(c.x + r, c.y + r);
         }
 
-        internal override bool Ray(Vector2 o, Vector2 d, out float t, out Vector2 n)
+        internal override bool Ray(Vector2 o, Vector2 d, out float t)
         {
             Vector2 c = Center;
             float r = WorldRadius, mx = o.x - c.x, my = o.y - c.y;
             float b = mx * d.x + my * d.y, cc = mx * mx + my * my - r * r;
             t = 0f;
-            n = Vector2.zero;
             if (cc > 0f && b > 0f) return false;
             float disc = b * b - cc;
             if (disc < 0f) return false;
-            t = -b - (float)Math.Sqrt(disc);
-            if (t < 0f) { t = 0f; n = new Vector2(-d.x, -d.y); return true; }
-            float px = o.x + d.x * t - c.x, py = o.y + d.y * t - c.y, l = (float)Math.Sqrt(px * px + py * py);
-            n = l > 0f ? new Vector2(px / l, py / l) : new Vector2(-d.x, -d.y);
+            t = Math.Max(0f, -b - (float)Math.Sqrt(disc));
             return true;
         }
     }
@@ -159,26 +149,18 @@ namespace UnityEngine
     public partial struct RaycastHit2D
     {
         public Vector2 point;
-        public Vector2 normal;
-        public float distance;
         public Collider2D collider;
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public partial struct ContactPoint2D
     {
-        public Vector2 point;
-        public Collider2D collider;
         public Collider2D otherCollider;
     }
 
-    // As received by A: gameObject and collider are B's, otherCollider is A's own.
+    // As received by A: gameObject is B's, contacts[0].otherCollider is A's own collider.
     public partial class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
-        public Collider2D otherCollider;
         public ContactPoint2D[] contacts;
     }
 
@@ -236,10 +218,10 @@ namespace UnityEngine
             foreach (Collider2D c in ActiveColliders())
             {
                 if (((layerMask >> c.gameObject.layer) & 1) == 0) continue;
-                if (c.Ray(origin, d, out float t, out Vector2 n) && t <= distance && t < bestT)
+                if (c.Ray(origin, d, out float t) && t <= distance && t < bestT)
                 {
                     bestT = t;
-                    best = new RaycastHit2D { point = new Vector2(origin.x + d.x * t, origin.y + d.y * t), normal = n, distance = t, collider = c };
+                    best = new RaycastHit2D { point = new Vector2(origin.x + d.x * t, origin.y + d.y * t), collider = c };
                 }
             }
             return best;
@@ -303,23 +285,11 @@ namespace UnityEngine
             string msg = (trigger ? "OnTrigger" : "OnCollision") + (enter ? "Enter2D" : "Exit2D");
             object arg = other;
             if (!trigger)
-            {
-                self.Aabb(out Vector2 amin, out Vector2 amax);
-                Vector2 point = new Vector2((amin.x + amax.x) / 2f, (amin.y + amax.y) / 2f);
-                if (other != null)
-                {
-                    other.Aabb(out Vector2 bmin, out Vector2 bmax);
-                    point = new Vector2((Math.Max(amin.x, bmin.x) + Math.Min(amax.x, bmax.x)) / 2f,
-                        (Math.Max(amin.y, bmin.y) + Math.Min(amax.y, bmax.y)) / 2f);
-                }
                 arg = new Collision2D
                 {
                     gameObject = (object)other != null ? other.gameObject : null,
-                    collider = other,
-                    otherCollider = self,
-                    contacts = new[] { new ContactPoint2D { point = point, collider = other, otherCollider = self } }
+                    contacts = new[] { new ContactPoint2D { otherCollider = self } }
                 };
-            }
             GameObject go = self.gameObject;
             if (go.activeInHierarchy) go.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
             Rigidbody2D rb = self.Body();

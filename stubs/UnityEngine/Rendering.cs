@@ -97,13 +97,10 @@ namespace UnityEngine
             float x = u * width - 0.5f, y = v * height - 0.5f;
             int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
             float fx = x - x0, fy = y - y0;
-            Color a = Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), fx);
-            Color b = Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), fx);
-            return Lerp(a, b, fy);
+            Color a = Color.LerpUnclamped(GetPixel(x0, y0), GetPixel(x0 + 1, y0), fx);
+            Color b = Color.LerpUnclamped(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), fx);
+            return Color.LerpUnclamped(a, b, fy);
         }
-
-        private static Color Lerp(Color a, Color b, float t) =>
-            new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 
         public void Apply() { }
     }
@@ -112,11 +109,10 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
-        // pivot is given normalized (0..1 of rect) and read back in pixels, as in the engine.
+        // Nothing reads a sprite's pivot, so it is not kept.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+            new Sprite { texture = texture, rect = rect };
     }
 
     public partial class Mesh : Object
@@ -174,7 +170,6 @@ namespace UnityEngine
 
     public partial class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -259,7 +254,7 @@ namespace UnityEngine.Video
         public Texture texture => null;
         public uint width => 0;
         public uint height => 0;
-        public long frame { get; private set; }
+        public long frame => 0;
         public ulong frameCount => 0;
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
@@ -267,6 +262,6 @@ namespace UnityEngine.Video
 
         public void Play() { isPlaying = isPrepared = true; isPaused = false; }
         public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
-        public void Stop() { isPlaying = isPaused = isPrepared = false; frame = 0; }
+        public void Stop() { isPlaying = isPaused = isPrepared = false; }
     }
 }

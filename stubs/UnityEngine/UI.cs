@@ -83,17 +83,10 @@ namespace UnityEngine.UI
 
     public partial class Dropdown : Selectable
     {
-        [System.Serializable]
-        public partial class OptionData
-        {
-            public string text;
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
-        }
         public partial class DropdownEvent : UnityEvent<int> { }
 
-        public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
+        [SerializeField] List<string> options = new List<string>();
         [SerializeField] int index;
 
         /// <summary>Index of the chosen option, kept inside the options; a change fires onValueChanged.</summary>
@@ -111,7 +104,7 @@ namespace UnityEngine.UI
         }
 
         public void ClearOptions() { options.Clear(); index = 0; }
-        public void AddOptions(List<string> list) { foreach (var s in list) options.Add(new OptionData(s)); }
+        public void AddOptions(List<string> list) { options.AddRange(list); }
     }
 
     public partial class ScrollRect : UIBehaviour

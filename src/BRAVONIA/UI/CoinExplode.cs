@@ -13,6 +13,9 @@ namespace BRAVONIA.UI
 
         public void PlayAnim(Action callback)
         {
+            // A burst still running is finished first (its callback fires, its scale comes back),
+            // so the scale read below is always the full one.
+            transform.DOKill(true);
             Vector3 scale = transform.localScale;
             gameObject.SetActive(true);
             transform.localScale = Vector3.zero;

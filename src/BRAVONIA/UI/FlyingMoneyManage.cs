@@ -16,9 +16,8 @@ namespace BRAVONIA.UI
     {
         static FlyingMoneyManage _instance;
         /// <summary>
-        /// Where coins land; without one they rise flyHeight above the icon.
+        /// How far above the icon the coins rise.
         /// </summary>
-        public Transform coinTarget;
         public float flyHeight = 200;
         public float interval = 0.1f;
 
@@ -38,8 +37,8 @@ namespace BRAVONIA.UI
                 DOVirtual.DelayedCall(duration, () => { if (callback != null) callback(); }, true);
                 return;
             }
-            // Coin is the only path: to coinTarget, or straight up.
-            Vector3 target = coinTarget != null ? coinTarget.position : icon.transform.position + Vector3.up * flyHeight;
+            // Coin is the only path: straight up.
+            Vector3 target = icon.transform.position + Vector3.up * flyHeight;
             int landed = 0;
             for (int i = 0; i < count; i++)
             {
