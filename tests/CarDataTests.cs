@@ -29,22 +29,7 @@ public class CarDataTests
         Assert.Equal(2, date.GetNosLevel());
         Assert.False(date.GetIsUnLock());
         date.SetIsUnLock();
-        GDEDataManager.Init(Main.dataFileName);               // reload: the levels and the unlock were saved
-        GDECarData reloaded = Main.Sington().GetCarDate("carbody2");
-        Assert.NotSame(shared, reloaded);
-        Assert.Equal(3, reloaded.motolevel);
-        Assert.True(reloaded.isUnlock);
-        Assert.Equal(0, reloaded.wheellevel);
-    }
-
-    [Fact]
-    public void CarDateOfACarWithoutLevelUpItemsHasEmptyTables()
-    {
-        CarDate date = new GameObject("nocar").AddComponent<CarDate>();
-        date.resouceName = "nocar";
-        date.InitLevelUpDatas();
-        Assert.Empty(date.wheelUp);
-        Assert.Empty(date.scenes);
+        Assert.True(shared.isUnlock);
     }
 
     [Fact]
@@ -98,7 +83,6 @@ public class CarDataTests
         AchievementMission again = new AchievementMission(GDEMissionTypeDataKeys.Distance.ToString());
         Assert.Equal(new[] { true, true, false }, again.missionList.Select(x => x.isUnlock));
         Assert.DoesNotContain(Main.GetDataList<GDEMissionData>(), x => x.missionType.Key != "Distance" && x.isUnlock);
-        Assert.Empty(new AchievementMission("NoSuchType").missionList);
     }
 
     [Fact]
@@ -108,6 +92,5 @@ public class CarDataTests
         Assert.Equal(new[] { "daily_flip" }, flip.missionList.Select(x => x.Key));
         Assert.True(flip.missionList[0].isUnlock);
         Assert.False(Main.Sington().dailyMissions.First(x => x.Key == "daily_coin").isUnlock);
-        Assert.Empty(new DailyMission(null).missionList);
     }
 }

@@ -3,17 +3,11 @@ using milaTor.Widget;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestUi;
 
 public class ResultInfoDetailTests
 {
     public ResultInfoDetailTests() { Host.Reset(); }
-
-    static T Ui<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
 
     static UITween Tween(GameObject parent, string name)
     {
@@ -81,7 +75,6 @@ public class ResultInfoDetailTests
 
         var n = Row(ResultInfoDetailType.NumberInfo, 0);
         n.rewardInfo.gameObject.SetActive(false);
-        n.numberAnimDuration = 0;
         n.ShowInfo(10, 2.5f);
         Assert.Equal(new[] { "10", "x2.5", "+25" }, Texts(n));
         Assert.False(Loop.isPlaying);

@@ -3,19 +3,11 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static TestUi;
 
 public class RewardAdTests
 {
     public RewardAdTests() { Host.Reset(); }
-
-    static T Ui<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
-    static void Tap(Button b) { if (b.isActiveAndEnabled && b.interactable) b.onClick.Invoke(); }
 
     // Time in the units WatchAdGetReward saves (day of year * 86400 + seconds of the day).
     static double Now => DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds;

@@ -7,18 +7,12 @@ using milaTor.Widget;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestUi;
 
 public class ShopTests : IDisposable
 {
     public ShopTests() { Host.Reset(); }
     public void Dispose() { FirstPurchaseSingleton.instance.allowFirstPurchaseThisTime = false; Host.Reset(); }
-
-    static T Ui<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
 
     // A row object with the usual parts; the component's fields are set by the caller.
     static (T row, Text price, Text add, Button buy) Row<T>(GameObject parent, string name) where T : Component
@@ -28,9 +22,6 @@ public class ShopTests : IDisposable
         var row = go.AddComponent<T>();
         return (row, Ui<Text>(go, "price"), Ui<Text>(go, "add"), Ui<Button>(go, "buy"));
     }
-
-    // What the event system does for a tap: only an active, enabled, interactable button reacts.
-    static void Tap(Button b) { if (b.isActiveAndEnabled && b.interactable) b.onClick.Invoke(); }
 
     static int Coins => Main.Sington().GetUserData().coin;
 

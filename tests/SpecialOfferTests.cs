@@ -3,18 +3,12 @@ using milaTor.Widget;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestUi;
 
 public class SpecialOfferTests : IDisposable
 {
     public SpecialOfferTests() { Host.Reset(); }
     public void Dispose() { PurchaseAllowableControl.allowable = true; Host.Reset(); }
-
-    static T Ui<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
 
     static int Now => SpecialOfferTime.TotalSecondFormTimeStart();
 

@@ -10,9 +10,12 @@ namespace UnityEngine
         public static event Action OnReset;
         internal static Vector2? PendingClick;
 
-        // Fresh run: every object gone (no messages), clock and input cleared, PlayerPrefs deleted.
+        // Fresh run: every object gone (unloaded as a scene is: OnDisable, OnDestroy), clock and input cleared,
+        // PlayerPrefs deleted.
         public static void Reset()
         {
+            foreach (GameObject g in GameObject.all.ToArray())
+                if (g && g.transform.parent == null) Object.DestroyImmediate(g);
             foreach (GameObject g in GameObject.all.ToArray()) g.MarkDead();
             GameObject.all.Clear();
             Object.ClearPending();
