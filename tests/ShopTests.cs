@@ -173,7 +173,6 @@ public class ShopTests : IDisposable
         Assert.Equal(new[] { "saw2" }, fill.sawItems.Select(r => r.data.Key));
         Assert.Equal(("$1.99", "$2.99"), (fill.gunItems[0].priceText.text, fill.sawItems[0].priceText.text));
         Assert.True(fill.gunItems[0].transform.GetSiblingIndex() < fill.sawItems[0].transform.GetSiblingIndex());
-        Tap(fill.sawItems[0].buyButton);
         Assert.Equal(2, fill.CheckActivieCount(true));
 
         SDKManager.Instance().approvePurchases = true;
