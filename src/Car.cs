@@ -1025,6 +1025,7 @@ public class Car : MonoBehaviour
     public void SubMaxSpeed(float subTime, float speedOffset = 1)
     {
         carSpeed -= speedOffset;
+        ApplySpeedPerformance();
         // The false argument makes the delay follow the game's time scale. Overlapping calls each
         // restore only their own offset.
         DOVirtual.DelayedCall(subTime, () => {
@@ -1035,6 +1036,7 @@ public class Car : MonoBehaviour
     public void SubMaxSpeedOver(float speedOffset)
     {
         carSpeed += speedOffset;
+        ApplySpeedPerformance();
     }
 
     public SawPoint GetSawTarget()

@@ -96,5 +96,6 @@ public class InGame : MonoBehaviour
 	public void CarExplo()
 	{
 		gamestate = GameState.GameOver;
+		car.ToggleAdditionItems(false);
 	}
 }

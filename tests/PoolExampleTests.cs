@@ -38,9 +38,6 @@ public class PoolExampleTests : IDisposable
         return n;
     }
 
-    // Plays its particle system on spawn, as a particle prefab that plays on awake does.
-    class PlayOnSpawn : MonoBehaviour { void OnSpawned(SpawnPool p) => GetComponent<ParticleSystem>().Play(); }
-
     [Fact]
     public void CreatedDelegateAndSpawnMessagesAreLogged()
     {
@@ -91,7 +88,6 @@ public class PoolExampleTests : IDisposable
     {
         var pool = Pool("Particles");
         var prefab = Prefab<ParticleSystem>("Burst");
-        prefab.gameObject.AddComponent<PlayOnSpawn>();
         prefab.transform.position = new Vector3(5, 0, 0);
         var w = new GameObject("Waiter").AddComponent<ParticleWaitTest>();
         w.particlesPoolName = "Particles";

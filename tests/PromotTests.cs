@@ -42,6 +42,7 @@ public class PromotTests
         PromotSystemManagers.Instance().Init(false);
         var list = PromotMoreGamesList.Instance();
         int ok = 0, fail = 0;
+        Time.timeScale = 0f;                                  // paused, as the list's TimeFreezer pauses: the wait runs on real time
         list.InitWithCheckTimeout(1f);
         list.ShowAndCheckAfterTimeout(() => ok++, () => fail++);
         Host.Run(0.9f);

@@ -56,7 +56,7 @@ public class TextureUtilityTests
         src.SetPixel(1, 0, Color.white);
         var scaled = TextureUtility.ScaleTexture(src, new Vector2(4, 1));
         Assert.Equal(4, scaled.width);
-        float[] want = { 0, 0, 0.5f, 1 }; // samples at u = 0, .25, .5, .75 (the lower-left corner of each pixel)
+        float[] want = { 0, 0.5f, 1, 0.5f }; // samples at u = 0, .25, .5, .75; texel i sits at u = i / 2, and past the edge it repeats
         for (int i = 0; i < 4; i++) Assert.InRange(scaled.GetPixel(i, 0).r, want[i] - 0.01f, want[i] + 0.01f);
 
         var copy = TextureUtility.InstanceTexture(src);

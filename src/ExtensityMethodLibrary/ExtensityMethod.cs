@@ -48,6 +48,27 @@ namespace ExtensityMethodLibrary
 			return null;
 		}
 
+		/// <summary>
+		/// Components in obj and its children whose type, or a base type, has that name (short, or
+		/// full such as "UnityEngine.Transform").
+		/// </summary>
+		public static Component[] GetComponentsInChildren(this GameObject obj, string typeName, bool includeInactive)
+		{
+			return System.Array.FindAll(obj.GetComponentsInChildren<Component>(includeInactive), c => IsTypeNamed(c.GetType(), typeName));
+		}
+
+		static bool IsTypeNamed(System.Type type, string typeName)
+		{
+			for (; type != null; type = type.BaseType)
+			{
+				if (type.Name == typeName || type.FullName == typeName)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
 		public static bool IsInLayerMask(this GameObject obj, LayerMask mask)
 		{
 			return (mask.value & (1 << obj.layer)) != 0;

@@ -74,7 +74,7 @@ namespace PromotSystem
         {
             get
             {
-                return Time.time;
+                return Time.realtimeSinceStartup;
             }
         }
 

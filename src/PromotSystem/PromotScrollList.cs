@@ -5,11 +5,15 @@ using UnityEngine.UI;
 namespace PromotSystem
 {
     /// <summary>
-    /// A scrolling list of promoted games: infos are the games shown, one element each.
+    /// A scrolling list of promoted games: infos are the games PromotSystemManagers loaded, one
+    /// element each.
     /// </summary>
     public class PromotScrollList : MonoBehaviour
     {
         public ScrollRect scrollRect;
-        public List<PromotGameInfo> infos = new List<PromotGameInfo>();
+        public List<PromotGameInfo> infos
+        {
+            get { return PromotSystemManagers.Instance().games; }
+        }
     }
 }

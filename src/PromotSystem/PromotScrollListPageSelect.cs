@@ -141,7 +141,7 @@ namespace PromotSystem
             get
             {
                 Init();
-                _nowValue = Getter;
+                _nowValue = Getter - initOffset;
                 return _nowValue;
             }
             set

@@ -166,8 +166,6 @@ namespace UnityEngine
             return default;
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect(c => c is T, includeInactive).ConvertAll(c => (T)(object)c).ToArray();
-        // Type name without the "UnityEngine." prefix; base types match too.
-        public Component[] GetComponentsInChildren(string typeName, bool includeInactive) => Collect(c => Named(c.GetType(), typeName), includeInactive).ToArray();
 
         internal static bool Named(Type t, string n)
         {

@@ -75,8 +75,10 @@ namespace UnityEngine
             return new Color(q(c.r), q(c.g), q(c.b), format == TextureFormat.RGB24 ? 1f : q(c.a));
         }
 
-        // Coordinates outside the texture are clamped to its edge.
-        public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
+        // Coordinates outside the texture repeat, as with Unity's default wrap mode (Repeat).
+        public Color GetPixel(int x, int y) => pixels[Wrap(y, height) * width + Wrap(x, width)];
+
+        static int Wrap(int i, int size) => ((i % size) + size) % size;
 
         public void SetPixel(int x, int y, Color color)
         {
@@ -91,10 +93,11 @@ namespace UnityEngine
             for (int i = 0; i < colors.Length; i++) pixels[i] = Store(colors[i]);
         }
 
-        // Bilinear sample at normalized (u, v); texel centres lie at (i + 0.5) / size; clamped.
+        // Bilinear sample at normalized (u, v): texel i lies at u = i / width, so (0, 0) is exactly the
+        // bottom-left texel; past the edge the texture repeats.
         public Color GetPixelBilinear(float u, float v)
         {
-            float x = u * width - 0.5f, y = v * height - 0.5f;
+            float x = u * width, y = v * height;
             int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
             float fx = x - x0, fy = y - y0;
             Color a = Color.LerpUnclamped(GetPixel(x0, y0), GetPixel(x0 + 1, y0), fx);
@@ -186,6 +189,8 @@ namespace UnityEngine
     public partial class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
+        // Plays whenever its object becomes active, as Unity's default (play on awake) does.
+        void OnEnable() { Play(); }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Clear() { }
