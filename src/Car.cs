@@ -269,6 +269,7 @@ public class Car : MonoBehaviour
 	}
 	public float GetSawSubPercent()
 	{
+		ExtensityMethod.ClearNullItem(ref sawList);
 		// With no saws this gives subSpeedScale. With several, it gives the smallest saw value.
 		if (sawList.Count == 0)
 		{
@@ -614,7 +615,7 @@ public class Car : MonoBehaviour
 		{
 			// Pushes along the car's own down direction, so it follows the body's tilt rather than
 			// world down.
-			rigid.AddForce(-transform.up * 20f);
+			rigid.AddForce(-transform.up * groundDownForce);
 		}
 		rigid.angularDrag = (useAdditionGroundDrag && isground) ? additionGroundDragValue : normalAngularDragValue;
 

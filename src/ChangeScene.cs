@@ -35,6 +35,11 @@ public class ChangeScene : MonoBehaviour
     /// </summary>
     private double lastTime;
 
+    /// <summary>
+    /// False until the first frame in the new scene, which only restarts the clock.
+    /// </summary>
+    private bool fadingOut;
+
     // Use this for initialization
     void Start ()
     {
@@ -60,7 +65,9 @@ public class ChangeScene : MonoBehaviour
         }
         else
         {
-            nowalpha -= dis * addtime;
+            // The load's own time is not faded, so a slow load does not skip the fade-out.
+            nowalpha -= fadingOut ? dis * addtime : 0;
+            fadingOut = true;
             if (nowalpha <= 0)
             {
                 Destroy(gameObject);

@@ -98,7 +98,7 @@ public class EmptyTouchAutoActionDeal : MonoBehaviour
                     // int. Example: cell 200 and spacing 10 give 210.
                     elementOffset = (int)ScrollRectAdjust.GetVectorAxisValue(scrollAxis, (gridLayout.cellSize + gridLayout.spacing));
                 }
-                else
+                else if (cLayout is HorizontalOrVerticalLayoutGroup)
                 {
                     var vhLayout = cLayout as HorizontalOrVerticalLayoutGroup;
                     // The step is measured from the first child, preferring its LayoutElement size

@@ -67,7 +67,7 @@ public class ScaleLocalItem : JointItem
 	[ContextMenu("CaculateUnitLength")]
 	public void CaculateUnitLength()
 	{
-		actionCurrentValue = transform.localScale;
+		actionCurrentValue = itemRoot.localScale;
 		// Inverse of FreshItem: distance 3 at value 2 gives unitLength 1.5. A near-zero value is
 		// skipped to avoid dividing by zero.
 		if (Mathf.Abs(GetCurrentValue())> float.Epsilon)

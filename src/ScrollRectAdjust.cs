@@ -295,8 +295,8 @@ public class ScrollRectAdjust : MonoBehaviour
         float freeLayoutValue = GetVectorAxisValue(freeAxis, layoutSize);
         float freeAxisPadding = GetPaddingValue(gridLayoutGroup, freeAxis);
         // Counts how many cells fit across the non-scrolling axis. Example: width 500, padding 20,
-        // cell 100, spacing 10 gives floor(490/110) = 4.
-        int maxElementCount = GetMaxElementCount(freeLayoutValue, freeAxisCellSize, freeAxisSpacingSize, freeAxisPadding);
+        // cell 100, spacing 10 gives floor(490/110) = 4. At least one fits, as in the grid itself.
+        int maxElementCount = Mathf.Max(1, GetMaxElementCount(freeLayoutValue, freeAxisCellSize, freeAxisSpacingSize, freeAxisPadding));
 
         float axisSize = GetVectorAxisValue(axis, cellSize);
         float axisSpacing = GetVectorAxisValue(axis, gridLayoutGroup.spacing);

@@ -204,8 +204,10 @@ public class ScrollbarAdjust : MonoBehaviour, IDragHandler, IEventSystemHandler,
 
     public float OffsetValue(float offset,float length)
     {
-        // Inverse of OffsetPercent, and it expects size below 1 and a nonzero length. Example: 160
-        // / 400 / 0.8 + 0.5 = 1.
+        // Inverse of OffsetPercent, and it expects a nonzero length. Example: 160 / 400 / 0.8 + 0.5
+        // = 1. At size 1 nothing scrolls, so the value stays.
+        if (scrollbar.size >= 1)
+            return scrollbar.value;
         return (((offset / length) / (1 - scrollbar.size)) + 0.5f);
     }
     public float MaxOffsetValue()

@@ -16,7 +16,7 @@ public class SelectorMeshFilterCondition : SelectorCondition
 
     /// <summary>
     /// Word lists match the shared mesh's name, not the object's name, and the match is
-    /// case-sensitive.
+    /// case-sensitive. A filter with no mesh has no name and no sub-mesh.
     /// </summary>
     public List<string> selfExceptWords = new List<string>();
     public List<string> selfExpectWords = new List<string>();
@@ -100,7 +100,7 @@ public class SelectorMeshFilterCondition : SelectorCondition
             for (int i = 0; i < targetSelector.results.Count; i++)
             {
                 MeshFilter tempMeshFilter = targetSelector.results[i] as MeshFilter;
-                if (tempMeshFilter.sharedMesh.name.Contains(exceptWord))
+                if (tempMeshFilter.sharedMesh != null && tempMeshFilter.sharedMesh.name.Contains(exceptWord))
                 {
                     targetSelector.results.RemoveAt(i);
                     i--;
@@ -117,7 +117,7 @@ public class SelectorMeshFilterCondition : SelectorCondition
             // An empty word in expectWords matches every name and so keeps every result.
             for (int j = 0; j < expectWords.Count; j++)
             {
-                if (tempMeshFilter.sharedMesh.name.Contains(expectWords[j]))
+                if (tempMeshFilter.sharedMesh != null && tempMeshFilter.sharedMesh.name.Contains(expectWords[j]))
                 {
                     flag = false;
                     break;
@@ -141,12 +141,12 @@ public class SelectorMeshFilterCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
             MeshFilter tempMeshFilter = targetSelector.results[i] as MeshFilter;
-            if (requireSingleSubMesh && tempMeshFilter.sharedMesh.subMeshCount > 1)
+            if (requireSingleSubMesh && tempMeshFilter.sharedMesh != null && tempMeshFilter.sharedMesh.subMeshCount > 1)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;
             }
-            if (requireMultiSubMesh && tempMeshFilter.sharedMesh.subMeshCount <= 1)
+            if (requireMultiSubMesh && (tempMeshFilter.sharedMesh == null || tempMeshFilter.sharedMesh.subMeshCount <= 1))
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

@@ -86,9 +86,9 @@ public class WatchAdGetReward : SDKComponent
 		nowAdState = SDKManager.Instance().IsRewardAdReady();
 		if (wait)
 		{
-			// Time is counted as DayOfYear * 86400 plus the seconds of the day, and cha is the
-			// seconds left. For example, 125 seconds left shows "02:05".
-			float cha = (float)(lastTime - (System.DateTime.Now.DayOfYear * 86400 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+			// Time is counted in seconds since 0001-01-01, so it runs on across a new year, and cha
+			// is the seconds left. For example, 125 seconds left shows "02:05".
+			float cha = (float)(lastTime - System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond);
 			int f = (int)(cha / 60);
 			int m = (int)(cha - f * 60);
 
@@ -155,9 +155,8 @@ public class WatchAdGetReward : SDKComponent
 			return;
 		}
 		keepTime = 0.5f;
-		// The deadline is now plus waitTime in the same units. Day 10 at 01:00 with 600 gives
-		// 864000 + 3600 + 600 = 868200.
-		PlayerPrefs.SetString(keyWord + "LastReTime", (System.DateTime.Now.DayOfYear * 86400 + System.DateTime.Now.TimeOfDay.TotalSeconds + waitTime) + "");
+		// The deadline is now plus waitTime in the same units (seconds since 0001-01-01).
+		PlayerPrefs.SetString(keyWord + "LastReTime", (System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond + waitTime) + "");
 		PlayerPrefs.SetInt(keyWord + "CanWatchTimes", PlayerPrefs.GetInt(keyWord + "CanWatchTimes", 0) + 1);
 		// After watchTimes completions the counter resets and the cooldown starts.
 		if (PlayerPrefs.GetInt(keyWord + "CanWatchTimes", 0) >= watchTimes)

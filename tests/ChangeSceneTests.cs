@@ -34,6 +34,12 @@ public class ChangeSceneTests
         Host.Run(0.3f);
         Assert.True(changer == null);
         ChangeScene.StartChange("Main", 4f);                   // a new change is possible afterwards
-        Assert.Equal(4f, GameObject.Find("changer").GetComponent<ChangeScene>().addtime);
+        fade = GameObject.Find("changer").GetComponent<ChangeScene>();
+        Assert.Equal(4f, fade.addtime);
+        while (fade.isOut) Host.Step();
+        Host.Step(1f);                                         // a slow load: a long first frame in the new scene
+        Assert.Equal(1f, fade.nowalpha);
+        Host.Run(0.2f);
+        Assert.InRange(fade.nowalpha, 0.1f, 0.3f);
     }
 }

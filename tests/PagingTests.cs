@@ -129,6 +129,12 @@ public class PagingTests
         Host.Step();
         Assert.Equal(dots.spriteOff, dots.pointList[0].sprite); Assert.Equal(dots.spriteOn, dots.pointList[2].sprite);
         Assert.Equal(new Vector2(8, 8), dots.pointList[0].rectTransform.sizeDelta);
+
+        var plain = RT("plainDots", null, 200, 20).gameObject.AddComponent<PromotScrollListPagePoint>();
+        (plain.scrollPageSelect, plain.spriteChangeState) = (ps, false);   // no prefab: the dots are given
+        for (int i = 0; i < 3; i++) plain.pointList.Add(RT("dot" + i, plain.transform, 8, 8).gameObject.AddComponent<Image>());
+        Host.Step();
+        Assert.Equal(new[] { -50f, 0f, 50f }, plain.pointList.ConvertAll(p => p.rectTransform.anchoredPosition.x));
     }
 
     [Fact]
@@ -158,6 +164,9 @@ public class PagingTests
         adj.OnPointerUp(Ev(-20));
         sb.value = 0.5f; Host.Step();
         Assert.Equal(0f, clone.anchoredPosition.x, 3);
+        sb.size = 1f;                                          // the content fits: nothing to scroll
+        adj.OnPointerDown(Ev(40)); Host.Step();
+        Assert.Equal(0.5f, sb.value);
     }
 
     [Fact]
@@ -194,6 +203,8 @@ public class PagingTests
         var grid = RT("grid", null, 100, 100).gameObject.AddComponent<GridLayoutGroup>();
         grid.cellSize = new Vector2(30, 30); grid.spacing = new Vector2(10, 10);
         Assert.Equal(110f, ScrollRectAdjust.CaculateLayoutSize(5, grid, null, RectTransform.Axis.Horizontal));
+        (grid.transform as RectTransform).sizeDelta = new Vector2(100, 0);   // before layout: one cell a column
+        Assert.Equal(190f, ScrollRectAdjust.CaculateLayoutSize(5, grid, null, RectTransform.Axis.Horizontal));
         Assert.Equal(0.6f, ScrollRectAdjust.CacualteNormalizedPosition(5, 10, 2), 3);
         Assert.Equal(0f, ScrollRectAdjust.CacualteNormalizedPosition(1, 10, 2));
     }

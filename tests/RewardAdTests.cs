@@ -9,8 +9,8 @@ public class RewardAdTests
 {
     public RewardAdTests() { Host.Reset(); }
 
-    // Time in the units WatchAdGetReward saves (day of year * 86400 + seconds of the day).
-    static double Now => DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds;
+    // Time in the units WatchAdGetReward saves (seconds since 0001-01-01).
+    static double Now => DateTime.Now.Ticks / (double)TimeSpan.TicksPerSecond;
 
     static WatchAdGetReward RewardButton(out int[] rewards)
     {

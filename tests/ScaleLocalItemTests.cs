@@ -44,6 +44,11 @@ public class ScaleLocalItemTests
         item.unitLength = 99;
         item.CaculateUnitLength();
         Assert.Equal(1.5f, item.unitLength, 4);
+        item.itemRoot = Obj("ArmRoot", item.transform.parent, new Vector3(1, 0, 0)).transform;   // a root apart from the item
+        item.itemRoot.localScale = new Vector3(2, 1, 1);
+        item.transform.localScale = Vector3.one;
+        item.CaculateUnitLength();
+        Assert.Equal(1.5f, item.unitLength, 4);
     }
 
     [Fact]

@@ -73,7 +73,8 @@ public class ShopTests : IDisposable
         Assert.Equal(1500, Coins);
 
         Tap(inf.buyButton);
-        Assert.False(Main.Sington().GetUserData().isInfiniteMoney);
+        Assert.True(Main.Sington().GetUserData().isInfiniteMoney);
+        Tap(inf.buyButton);                           // during the animation: not billed again
         Host.Run(1.5f);
         Assert.True(Main.Sington().GetUserData().isInfiniteMoney);
         Assert.Equal(101500, Coins);
@@ -124,6 +125,8 @@ public class ShopTests : IDisposable
         Assert.Equal(3, fill.CheckActivieCount(true));
         Assert.Equal(Color.grey, rows[1].soldOutImages[0].color);
         Assert.False(rows[1].buyButton.enabled);
+        fill.ADDItems();                              // again: the rows are reused, not doubled
+        Assert.Equal(3, fill.CheckActivieCount());
     }
 
     [Fact]

@@ -107,6 +107,14 @@ public class UITweenTests
         UITween.SetTweenHide("grp"); Assert.Equal(0.4f, b.transform.localScale.x, 3);
         Assert.False(panel.activeSelf);
         Assert.Equal(1f, off.transform.localScale.x, 2);
+
+        var c = Make("own", T.uiScale); var d = Make("own", T.uiScale);   // each hides its own object
+        (c.rootTarget, c.hideActive, d.rootTarget, d.hideActive) = (c.gameObject, false, d.gameObject, false);
+        UITween.SetTweenHide("own");
+        Assert.False(c.gameObject.activeSelf || d.gameObject.activeSelf);
+        c.gameObject.SetActive(true); d.gameObject.SetActive(true);
+        UITween.SetTweenShow("own");
+        Assert.False(c.gameObject.activeSelf || d.gameObject.activeSelf);
     }
 
     [Fact]

@@ -199,7 +199,7 @@ namespace PromotSystem
         /// <summary>
         /// Prunes destroyed entries and clones the prefab until there are count items. The first
         /// count items are activated and the rest deactivated; extras are never destroyed. prefab
-        /// must not be null when items are missing.
+        /// may be null only when no items are missing.
         /// </summary>
         public List<T> MakePoints<T>(ref List<T> list, T prefab, Transform itemParent, int count) where T : Component
         {
@@ -238,7 +238,7 @@ namespace PromotSystem
             }
             // A template placed in the hierarchy is hidden afterwards so it does not show as an
             // extra dot.
-            if (prefab.transform.parent != null && prefab.gameObject.activeSelf)
+            if (prefab != null && prefab.transform.parent != null && prefab.gameObject.activeSelf)
             {
                 prefab.gameObject.SetActive(false);
             }

@@ -66,6 +66,7 @@ public class PromotSystemDemo : MonoBehaviour
         if (PromotMoreGamesList.Instance() == null)
         {
             PromotDebug.LogError("Null Promot MoreGames List", this.gameObject);
+            return;
         }
 
         PromotDebug.LogError("MoreGamesList_InitWithCheckTimeout", this.gameObject);
@@ -85,6 +86,7 @@ public class PromotSystemDemo : MonoBehaviour
         if (PromotMoreGamesList.Instance() == null)
         {
             PromotDebug.LogError("Null Promot MoreGames List", this.gameObject);
+            return;
         }
 
         PromotDebug.LogError("MoreGameList_ShowAndCheck,  forceTimeOut" + forceTimeOut, this.gameObject);

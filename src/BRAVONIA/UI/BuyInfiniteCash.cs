@@ -55,11 +55,12 @@ namespace BRAVONIA.UI
         {
             AnalyticsEvent.LogEventCount(itemAnalyticsKey, "success times {0}");
 
-            // The flag is set and the state refreshed only after the animation finishes.
+            // The flag is set at once, so a tap during the animation is not billed again; the coins
+            // and the state refresh follow when the animation finishes.
+            Main.Sington().GetUserData().isInfiniteMoney = true;
             PlayStationRewardMoneyAni(() =>
             {
                 Main.AddCoin(targetUnlockItem.coin);
-                Main.Sington().GetUserData().isInfiniteMoney = true;
                 FreshState();
             });
         }

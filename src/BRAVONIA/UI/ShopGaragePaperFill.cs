@@ -28,7 +28,8 @@ namespace BRAVONIA.UI
         private void AddItems()
         {
             prefab.SetActive(false);
-            for (int i = 0; i < buyCashData.Count; i++)
+            // Rows already listed are reused; only the missing ones are cloned.
+            for (int i = cashButtons.Count; i < buyCashData.Count; i++)
             {
                 cashButtons.Add(FirstPurchaseControl.CopyObj(prefab, parent).GetComponent<GaragePaperBuyButton>());
             }

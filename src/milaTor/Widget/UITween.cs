@@ -314,7 +314,7 @@ namespace milaTor.Widget
                     SendMessage("YILIUIShow", SendMessageOptions.DontRequireReceiver);
                 }
             }, ignoreTimeScale);
-            DOVirtual.DelayedCall(showDelayTime, () => { DoTweenStartEvent(); }, true);
+            DOVirtual.DelayedCall(showDelayTime, () => { if (this != null) DoTweenStartEvent(); }, ignoreTimeScale);
             Tweener currentTween = null;
             switch (tweenType)
             {
@@ -1626,11 +1626,13 @@ namespace milaTor.Widget
                 }
                 return;
             }
-            for (int i = 0; i < totalTweenList.Count; i++)
+            // A copy, as SetShow can deactivate a member and so remove it from the registry.
+            var members = totalTweenList.ToArray();
+            for (int i = 0; i < members.Length; i++)
             {
-                if (totalTweenList[i].tweenName == tweenId)
+                if (members[i].tweenName == tweenId)
                 {
-                    totalTweenList[i].SetShow();
+                    members[i].SetShow();
                 }
             }
         }
@@ -1701,11 +1703,13 @@ namespace milaTor.Widget
                 }
                 return;
             }
-            for (int i = 0; i < totalTweenList.Count; i++)
+            // A copy, as SetTarget can deactivate a member and so remove it from the registry.
+            var members = totalTweenList.ToArray();
+            for (int i = 0; i < members.Length; i++)
             {
-                if (totalTweenList[i].tweenName == tweenId)
+                if (members[i].tweenName == tweenId)
                 {
-                    totalTweenList[i].SetTarget();
+                    members[i].SetTarget();
                 }
             }
         }
@@ -1773,11 +1777,13 @@ namespace milaTor.Widget
                 }
                 return;
             }
-            for (int i = 0; i < totalTweenList.Count; i++)
+            // A copy, as SetHide can deactivate a member and so remove it from the registry.
+            var members = totalTweenList.ToArray();
+            for (int i = 0; i < members.Length; i++)
             {
-                if (totalTweenList[i].tweenName == tweenId)
+                if (members[i].tweenName == tweenId)
                 {
-                    totalTweenList[i].SetHide();
+                    members[i].SetHide();
                 }
             }
         }
