@@ -7,7 +7,7 @@ using DG.Tweening;
 /// <summary>
 /// Grows to scaleTarget on press and tweens back to oldScale on release or pointer exit.
 /// </summary>
-public class ButtonScaleTween : MonoBehaviour, IPointerDownHandler, IEventSystemHandler, IPointerUpHandler, IPointerExitHandler
+public class ButtonScaleTween : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
 {
     public Vector3 scaleTarget = new Vector3(1.1f, 1.1f, 1.1f);
     public float tweenTime = 0.3f;

@@ -15,11 +15,11 @@ public class DailyMission : MissionTypeArray<GDEDailyMissionData> {
     /// SetInitValue, where achievements pass false.
     /// </summary>
     public override void Init() {
-        List<GDEDailyMissionData> tempList = Main.Sington().dailyMissions;
+        List<GDEDailyMissionData> dailyMissions = Main.Sington().dailyMissions;
 
-        for (int i = 0; i < tempList.Count; i++) {
-            if (Data<GDEDailyMissionData>.EqualMissionType(missionTypeData, tempList[i].missionType)) {
-                Add(tempList[i]);
+        for (int i = 0; i < dailyMissions.Count; i++) {
+            if (EqualMissionType(missionTypeData, dailyMissions[i].missionType)) {
+                Add(dailyMissions[i]);
             }
         }
 

@@ -24,10 +24,10 @@ namespace ExtensityMethodLibrary
 		/// <summary>
 		/// The first descendant with that name (depth first), or the object itself when none has it.
 		/// </summary>
-		public static GameObject GetObjectWithChild(this GameObject obj, string childName)
+		public static GameObject GetObjectWithChild(this GameObject gameObject, string childName)
 		{
-			Transform child = FindDescendant(obj.transform, childName);
-			return child != null ? child.gameObject : obj;
+			Transform child = FindDescendant(gameObject.transform, childName);
+			return child != null ? child.gameObject : gameObject;
 		}
 
 		static Transform FindDescendant(Transform parent, string childName)
@@ -49,12 +49,12 @@ namespace ExtensityMethodLibrary
 		}
 
 		/// <summary>
-		/// Components in obj and its children whose type, or a base type, has that name (short, or
+		/// Components in gameObject and its children whose type, or a base type, has that name (short, or
 		/// full such as "UnityEngine.Transform").
 		/// </summary>
-		public static Component[] GetComponentsInChildren(this GameObject obj, string typeName, bool includeInactive)
+		public static Component[] GetComponentsInChildren(this GameObject gameObject, string typeName, bool includeInactive)
 		{
-			return System.Array.FindAll(obj.GetComponentsInChildren<Component>(includeInactive), c => IsTypeNamed(c.GetType(), typeName));
+			return System.Array.FindAll(gameObject.GetComponentsInChildren<Component>(includeInactive), c => IsTypeNamed(c.GetType(), typeName));
 		}
 
 		static bool IsTypeNamed(System.Type type, string typeName)
@@ -69,9 +69,9 @@ namespace ExtensityMethodLibrary
 			return false;
 		}
 
-		public static bool IsInLayerMask(this GameObject obj, LayerMask mask)
+		public static bool IsInLayerMask(this GameObject gameObject, LayerMask mask)
 		{
-			return (mask.value & (1 << obj.layer)) != 0;
+			return (mask.value & (1 << gameObject.layer)) != 0;
 		}
 	}
 }

@@ -247,14 +247,14 @@ namespace GameDataEditor
                 // GDESkillData
                 dict.TryGetString(skillKey, out _skill);
                 // GUID Key
-				string guidKeyunLockItem; 
+				string unLockItemGuid; 
                 // The unlock item is stored as a key string, not inline data. It has to be
                 // resolved against the shared DataDictionary, so the field ends up referring to
                 // the same object every other holder of that key gets.
-                dict.TryGetString(unLockItemKey, out guidKeyunLockItem);
+                dict.TryGetString(unLockItemKey, out unLockItemGuid);
                 // The resolved item is the shared instance from DataDictionary, so other holders
                 // of the same key see changes made through this reference.
-                GDEDataManager.DataDictionary.TryGetCustom(guidKeyunLockItem, out _unLockItem);
+                GDEDataManager.DataDictionary.TryGetCustom(unLockItemGuid, out _unLockItem);
                 // List
                 dict.TryGetStringList(gunListKey, out gunList);
                 // List

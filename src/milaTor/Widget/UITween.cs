@@ -194,24 +194,18 @@ namespace milaTor.Widget
             {
                 if (isShow)
                 {
-                    if (showActive)
-                        rootTarget.SetActive(true);
-                    else
-                        rootTarget.SetActive(false);
+                    rootTarget.SetActive(showActive);
                 }
                 if(isHide)
                 {
-                    if (hideActive)
-                        rootTarget.SetActive(true);
-                    else
-                        rootTarget.SetActive(false);
+                    rootTarget.SetActive(hideActive);
                 }
             }
         }
         #endregion
         #region UI Component
         private RectTransform rectTransform;
-        private Graphic image;
+        private Graphic graphic;
         private Image _uiImage;
         private CanvasGroup canvasGroup;
         private SpriteRenderer spriteRenderer;
@@ -227,9 +221,9 @@ namespace milaTor.Widget
         }
         public Graphic GetImage()
         {
-            if (image == null)
-                image = GetComponent<Graphic>();
-            return image;
+            if (graphic == null)
+                graphic = GetComponent<Graphic>();
+            return graphic;
         }
         public Image GetUIImage()
         {
@@ -1139,21 +1133,21 @@ namespace milaTor.Widget
         {
             ToggleToState(showFlag, ingorePreState, withoutTween, list.ToArray());
         }
-        public static void ToggleToState(bool showFlag, bool ingorePreState, bool withoutTween, params UITween[] array)
+        public static void ToggleToState(bool showFlag, bool ingorePreState, bool withoutTween, params UITween[] tweens)
         {
             if (showFlag)
             {
                 if (!withoutTween)
-                    ShowTween(ingorePreState, array);
+                    ShowTween(ingorePreState, tweens);
                 else
-                    SetTweenTarget(array);
+                    SetTweenTarget(tweens);
             }
             else
             {
                 if (!withoutTween)
-                    HideTween(ingorePreState, array);
+                    HideTween(ingorePreState, tweens);
                 else
-                    SetTweenHide(array);
+                    SetTweenHide(tweens);
             }
         }
         /// <summary>
@@ -1177,11 +1171,11 @@ namespace milaTor.Widget
         {
             ShowTween(ingorePreState, list.ToArray());
         }
-        public static void ShowTween(bool ingorePreState, params string[] array)
+        public static void ShowTween(bool ingorePreState, params string[] tweenIds)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweenIds.Length; i++)
             {
-                ShowTween(array[i], ingorePreState);
+                ShowTween(tweenIds[i], ingorePreState);
             }
         }
         /// <summary>
@@ -1227,15 +1221,15 @@ namespace milaTor.Widget
         {
             ShowTween(ingorePreState, list.ToArray());
         }
-        public static void ShowTween(bool ingorePreState, params UITween[] array)
+        public static void ShowTween(bool ingorePreState, params UITween[] tweens)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweens.Length; i++)
             {
-                if (array[i] != null)
+                if (tweens[i] != null)
                 {
-                    if (ingorePreState || !array[i].isShow)
+                    if (ingorePreState || !tweens[i].isShow)
                     {
-                        array[i].Show();
+                        tweens[i].Show();
                     }
                 }
             }
@@ -1260,11 +1254,11 @@ namespace milaTor.Widget
         {
             HideTween(ingorePreState, list.ToArray());
         }
-        public static void HideTween(bool ingorePreState, params string[] array)
+        public static void HideTween(bool ingorePreState, params string[] tweenIds)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweenIds.Length; i++)
             {
-                HideTween(array[i], ingorePreState);
+                HideTween(tweenIds[i], ingorePreState);
             }
         }
         public static void HideTween(string tweenId, bool ingorePreState = true)
@@ -1300,15 +1294,15 @@ namespace milaTor.Widget
         {
             HideTween(ingorePreState, list.ToArray());
         }
-        public static void HideTween(bool ingorePreState, params UITween[] array)
+        public static void HideTween(bool ingorePreState, params UITween[] tweens)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweens.Length; i++)
             {
-                if (array[i] != null)
+                if (tweens[i] != null)
                 {
-                    if (ingorePreState || !array[i].isHide)
+                    if (ingorePreState || !tweens[i].isHide)
                     {
-                        array[i].Hide();
+                        tweens[i].Hide();
                     }
                 }
             }
@@ -1589,11 +1583,11 @@ namespace milaTor.Widget
         {
             SetTweenShow(list.ToArray());
         }
-        public static void SetTweenShow(params string[] array)
+        public static void SetTweenShow(params string[] tweenIds)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweenIds.Length; i++)
             {
-                SetTweenShow(array[i]);
+                SetTweenShow(tweenIds[i]);
             }
         }
         /// <summary>
@@ -1643,13 +1637,13 @@ namespace milaTor.Widget
         /// <summary>
         /// Null entries are skipped.
         /// </summary>
-        public static void SetTweenShow(params UITween[] array)
+        public static void SetTweenShow(params UITween[] tweens)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweens.Length; i++)
             {
-                if (array[i] != null)
+                if (tweens[i] != null)
                 {
-                    array[i].SetShow();
+                    tweens[i].SetShow();
                 }
             }
         }
@@ -1670,11 +1664,11 @@ namespace milaTor.Widget
         {
             SetTweenTarget(list.ToArray());
         }
-        public static void SetTweenTarget(params string[] array)
+        public static void SetTweenTarget(params string[] tweenIds)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweenIds.Length; i++)
             {
-                SetTweenTarget(array[i]);
+                SetTweenTarget(tweenIds[i]);
             }
         }
         public static void SetTweenTarget(string tweenId)
@@ -1717,13 +1711,13 @@ namespace milaTor.Widget
         {
             SetTweenTarget(list.ToArray());
         }
-        public static void SetTweenTarget(params UITween[] array)
+        public static void SetTweenTarget(params UITween[] tweens)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweens.Length; i++)
             {
-                if (array[i] != null)
+                if (tweens[i] != null)
                 {
-                    array[i].SetTarget();
+                    tweens[i].SetTarget();
                 }
             }
         }
@@ -1744,11 +1738,11 @@ namespace milaTor.Widget
         {
             SetTweenHide(list.ToArray());
         }
-        public static void SetTweenHide(params string[] array)
+        public static void SetTweenHide(params string[] tweenIds)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweenIds.Length; i++)
             {
-                SetTweenHide(array[i]);
+                SetTweenHide(tweenIds[i]);
             }
         }
         public static void SetTweenHide(string tweenId)
@@ -1791,13 +1785,13 @@ namespace milaTor.Widget
         {
             SetTweenHide(list.ToArray());
         }
-        public static void SetTweenHide(params UITween[] array)
+        public static void SetTweenHide(params UITween[] tweens)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tweens.Length; i++)
             {
-                if (array[i] != null)
+                if (tweens[i] != null)
                 {
-                    array[i].SetHide();
+                    tweens[i].SetHide();
                 }
             }
         }
