@@ -198,7 +198,7 @@ public class Car : MonoBehaviour
 	}
 	public void ToggleAerial(bool flag, bool forceDestory = false)
 	{
-		if (flag == true && aerial == null)
+		if (flag && aerial == null)
 		{
 			if ((aerialPrefab != null) && (aerial == null) && aerialTransform != null)
 			{
@@ -211,7 +211,7 @@ public class Car : MonoBehaviour
 		}
 		else if (aerial != null)
 		{
-			if (flag == false)
+			if (!flag)
 			{
 				// When hiding, the aerial is destroyed if forced or flagged. Otherwise it is only
 				// toggled off.
@@ -228,7 +228,7 @@ public class Car : MonoBehaviour
 	{
 		if (gun != null)
 		{
-			if (flag == false)
+			if (!flag)
 			{
 				if (forceDestory || destoryGunWhileCarExplo)
 				{
@@ -245,7 +245,7 @@ public class Car : MonoBehaviour
 		ExtensityMethod.ClearNullItem(ref sawList);
 		for (int i = 0; i < sawList.Count; i++)
 		{
-			if (flag == false)
+			if (!flag)
 			{
 				if (forceDestory || destorySawWhileCarExplo)
 				{
@@ -304,14 +304,14 @@ public class Car : MonoBehaviour
 		// exist by then.
 		Invoke("LoadRender", 0.1f);
 
-		boostEffect = ((GameObject)Instantiate(smallBoostEffect)).GetComponent<SpriteRenderer>();
+		boostEffect = Instantiate(smallBoostEffect).GetComponent<SpriteRenderer>();
 		boostEffect.transform.parent = gameObject.GetObjectWithChild("SmallBoostPosition").transform;
 		boostEffect.transform.localPosition = Vector3.zero;
 		Color c = boostEffect.color;
 		c.a = 0;
 		boostEffect.color = c;
 
-		boostEffectBig = ((GameObject)Instantiate(bigBoostEffect)).GetComponent<SpriteRenderer>();
+		boostEffectBig = Instantiate(bigBoostEffect).GetComponent<SpriteRenderer>();
 		boostEffectBig.transform.parent = gameObject.GetObjectWithChild("BigBoostPosition").transform;
 		Color c2 = boostEffect.color;
 		c2.a = 0;
@@ -404,12 +404,12 @@ public class Car : MonoBehaviour
 			wheelFriction = 0.5f;
 		}
 
-		CarHullAdd[] cha = gameObject.GetComponentsInChildren<CarHullAdd>();
-		for (int i = 0; i < cha.Length; i++)
+		CarHullAdd[] hullAdds = gameObject.GetComponentsInChildren<CarHullAdd>();
+		for (int i = 0; i < hullAdds.Length; i++)
 		{
-			if (cha[i])
+			if (hullAdds[i])
 			{
-				cha[i].AddData();
+				hullAdds[i].AddData();
 			}
 		}
 
@@ -430,13 +430,13 @@ public class Car : MonoBehaviour
 		FreshCenterOfMass();
 		// Wheels come from this object's WheelJoint2D components, in the order GetComponents
 		// returns them. Each joint's connected body becomes the Wheel.
-		WheelJoint2D[] wheels = GetComponents<WheelJoint2D>();
-		wheelList = new Wheel[wheels.Length];
+		WheelJoint2D[] wheelJoints = GetComponents<WheelJoint2D>();
+		wheelList = new Wheel[wheelJoints.Length];
 		for (int i = 0; i < wheelList.Length; i++)
 		{
-			wheels[i].connectedBody.gameObject.AddComponent<Wheel>();
-			wheelList[i] = wheels[i].connectedBody.GetComponent<Wheel>();
-			wheelList[i].GetDataWithWheelJoint(wheels[i]);
+			wheelJoints[i].connectedBody.gameObject.AddComponent<Wheel>();
+			wheelList[i] = wheelJoints[i].connectedBody.GetComponent<Wheel>();
+			wheelList[i].GetDataWithWheelJoint(wheelJoints[i]);
 		}
 
 		if (detectUnderground)
@@ -467,15 +467,15 @@ public class Car : MonoBehaviour
 			rigid.centerOfMass = comCenter.localPosition;
 		}
 	}
-	public void AddBoostBar(int x)
+	public void AddBoostBar(int amount)
 	{
-		// Gain per call is x * addBoostSpeed * VIP ratio. For example, 2 * 0.05 * 1 = 0.1. The bar
+		// Gain per call is amount * addBoostSpeed * VIP ratio. For example, 2 * 0.05 * 1 = 0.1. The bar
 		// is kept in 0..1.
-		boostBar += x * addBoostSpeed * VipSystem.Sington().NowBoostRatioValue();
+		boostBar += amount * addBoostSpeed * VipSystem.Sington().NowBoostRatioValue();
 		boostBar = Mathf.Clamp01(boostBar);
 	}
 
-	public bool SmallBoost(float x = 1)
+	public bool SmallBoost(float durationScale = 1)
 	{
 		if (InShow())
 		{
@@ -486,7 +486,7 @@ public class Car : MonoBehaviour
 			{
 				nowSmallBoostTime = 0;
 			}
-			nowSmallBoostTime += smallBoostTime * x;
+			nowSmallBoostTime += smallBoostTime * durationScale;
 			return true;
 		}
 		return false;
@@ -508,9 +508,9 @@ public class Car : MonoBehaviour
 		}
 		return false;
 	}
-	public void FreeBigBoost(int x = 1)
+	public void FreeBigBoost(int durationScale = 1)
 	{
-		StartFreeBigBoost(bigBoostTime * x);
+		StartFreeBigBoost(bigBoostTime * durationScale);
 	}
 	/// <summary>
 	/// 用于诸如羽毛的效果
@@ -1097,7 +1097,7 @@ public class Car : MonoBehaviour
         // than 60° from upright and not flagged underground.
         if (coll.contacts[0].otherCollider.gameObject.name == "carTop" &&
             LayerMask.LayerToName(coll.gameObject.layer) == "Road" &&
-            isUnderGroundFlag == false && Vector3.Angle(transform.up, Vector3.up) > 60)
+            !isUnderGroundFlag && Vector3.Angle(transform.up, Vector3.up) > 60)
         {
             InGame.single.CarExplo();
         }

@@ -117,7 +117,7 @@ public class CarDate : MonoBehaviour {
 
         // The loop covers 1 to 4, so each table asks for four keys, from "<name>_wheel1" to
         // "<name>_wheel4".
-        int num = 5;
+        int levelEnd = 5;
         var wheelData = new List<string>();
         var motoData = new List<string>();
         var rotateData = new List<string>();
@@ -125,7 +125,7 @@ public class CarDate : MonoBehaviour {
         var luckData = new List<string>();
 
         var keyFormat = resouceName + "_" + "{0}" + "{1}";
-        for (int i = 1; i < num; i++) {
+        for (int i = 1; i < levelEnd; i++) {
             wheelData.Add(string.Format(keyFormat, "wheel", i.ToString()));
             motoData.Add(string.Format(keyFormat, "moto", i.ToString()));
             rotateData.Add(string.Format(keyFormat, "rotate", i.ToString()));

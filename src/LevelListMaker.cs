@@ -47,10 +47,10 @@ public class LevelListMaker : MonoBehaviour
     {
         list.Clear();
         int count = 0;
-        int pagecount = 00;
+        int pagecount = 0;
         for (int y = 0; y < 1000000; y++)
         {
-            GameObject item = GameObject.Instantiate(copyLevel) as GameObject;
+            GameObject item = GameObject.Instantiate(copyLevel);
             item.transform.SetParent(copyLevel.transform.parent);
             item.transform.localScale = copyLevel.transform.localScale;
             item.name = copyLevel.name + "_" + count; 

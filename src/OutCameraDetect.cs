@@ -22,7 +22,7 @@ public class OutCameraDetect : MonoBehaviour
 	{
 		// Only x is compared, so objects more than maxDistance behind the camera are removed
 		// whatever their height.
-		if (this.gameCamera.transform.position.x - base.transform.position.x > this.maxDistance)
+		if (this.gameCamera.position.x - base.transform.position.x > this.maxDistance)
 		{
 			if (this.isDestory)
 			{

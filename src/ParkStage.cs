@@ -20,7 +20,7 @@ public class ParkStage : MonoBehaviour
 	{
 		get
 		{
-			if ((UnityEngine.Object)this._triggerCollider == (UnityEngine.Object)null) {
+			if (this._triggerCollider == null) {
 				this._triggerCollider = base.gameObject.GetComponent<BoxCollider2D>();
 			}
 			return this._triggerCollider;
@@ -77,7 +77,7 @@ public class ParkStage : MonoBehaviour
 	{
 		// The car is steered only while it is inside the stage and the game is not in the Run
 		// state.
-		if (this.isCarin == false || (UnityEngine.Object)InGame.single == (UnityEngine.Object)null || InGame.single.gamestate == InGame.GameState.Run) {
+		if (!this.isCarin || InGame.single == null || InGame.single.gamestate == InGame.GameState.Run) {
 			return null;
 		}
 		if (InGame.single.gameCamera.cameraState != GameCamera.CameraState.GarageStatic) {
@@ -92,9 +92,9 @@ public class ParkStage : MonoBehaviour
 			return;
 		}
 		if (this.CheckTriggerItemCondition(other) && 
-                (UnityEngine.Object)InGame.single != (UnityEngine.Object)null) {
+                InGame.single != null) {
                 
-                if((this.isCarin == false || InGame.single.gameCamera.cameraState !=
+                if((!this.isCarin || InGame.single.gameCamera.cameraState !=
                 GameCamera.CameraState.GarageStatic)) {
                     InGame.single.CarInPark(3f);
                     this.isCarin = true;
@@ -118,7 +118,7 @@ public class ParkStage : MonoBehaviour
 		}
 		if (CheckTriggerItemCondition(other)) {
 			this.isCarin = false;
-			if ((UnityEngine.Object)InGame.single != (UnityEngine.Object)null) {
+			if (InGame.single != null) {
 				InGame.single.CarExitParkFaraway();
 			}
 		}

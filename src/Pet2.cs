@@ -44,7 +44,7 @@ public class Pet2 : MonoBehaviour
 	{
 		get
 		{
-			if ((UnityEngine.Object)this._Animator == (UnityEngine.Object)null) {
+			if (this._Animator == null) {
 				this._Animator = base.gameObject.GetComponent<Animator>();
 			}
 			return this._Animator;

@@ -57,7 +57,7 @@ public class Pet3 : MonoBehaviour
 
 		// Danger latches on the first frame the emergency holds. It is cleared only when the car
 		// is already boosting.
-		if (this.isdanger == false && CheckEmergencyBoost()) {
+		if (!this.isdanger && CheckEmergencyBoost()) {
 			this.isdanger = true;
 		}
 		if (this.speedUp) {
@@ -67,7 +67,7 @@ public class Pet3 : MonoBehaviour
 				for (int i = 0; i < this.bodylist.Length; i++) {
 					this.bodylist[i].SetActive(true);
 					this.bodylist[i].GetComponent<Rigidbody2D>().velocity = new Vector2(this.target.rigid.velocity.x - 1f, 0f);
-					this.bodylist[i].GetComponent<Rigidbody2D>().angularVelocity = (float)UnityEngine.Random.Range(-500, -600);
+					this.bodylist[i].GetComponent<Rigidbody2D>().angularVelocity = UnityEngine.Random.Range(-500, -600);
 					this.bodylist[i].transform.parent = base.transform.parent;
 				}
 				UnityEngine.Object.Destroy(base.gameObject);
@@ -104,7 +104,7 @@ public class Pet3 : MonoBehaviour
 
 	public static bool CheckEmergencyBoost()
 	{
-		return InGame.single.gamestate == InGame.GameState.Run && InGame.single.worm.InEmergencyState() && !(InGame.single.worm.GetFreeEmergencyCount() > 0);
+		return InGame.single.gamestate == InGame.GameState.Run && InGame.single.worm.InEmergencyState() && InGame.single.worm.GetFreeEmergencyCount() <= 0;
 	}
 
 
