@@ -53,7 +53,7 @@ public class EmptyTouchAutoActionDeal : MonoBehaviour
     /// </summary>
     public float deltaTime {
         get {
-            if (ignoreTimeScale == false) {
+            if (!ignoreTimeScale) {
                 return Time.deltaTime;
             }
             return Time.unscaledDeltaTime;

@@ -40,12 +40,12 @@ public class LogApplicationPath : MonoBehaviour
     /// Copies each listed streaming asset into the cache one at a time. A failed download or write
     /// is logged and the loop moves on to the next item.
     /// </summary>
-    public IEnumerator WriteItemToCache(List<string> ItemPaths)
+    public IEnumerator WriteItemToCache(List<string> itemPaths)
     {
-        AsppendInfo("Start ToCache Item Count:" + ItemPaths.Count);
-        for (int i = 0; i < ItemPaths.Count; i++)
+        AsppendInfo("Start ToCache Item Count:" + itemPaths.Count);
+        for (int i = 0; i < itemPaths.Count; i++)
         {
-            string fileName = ItemPaths[i];
+            string fileName = itemPaths[i];
             AsppendInfo("WriteItemToCache:  " + fileName);
 
             string url = Application.streamingAssetsPath + "/" + fileName;
@@ -89,7 +89,7 @@ public class LogApplicationPath : MonoBehaviour
 
             yield return new WaitForEndOfFrame();
         }
-        AsppendInfo("End ToCache Item Count:" + ItemPaths.Count);
+        AsppendInfo("End ToCache Item Count:" + itemPaths.Count);
 
         yield return new WaitForEndOfFrame();
     }

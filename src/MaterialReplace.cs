@@ -33,27 +33,27 @@ public class MaterialReplace : MonoBehaviour
 		List<Component> list = selector.targetSelector.results;
         for (int i = 0; i < list.Count; i++)
         {
-            Renderer r = list[i] as Renderer;
+            Renderer targetRenderer = list[i] as Renderer;
             // sharedMaterials hands back an array copy, so edits only apply once it is assigned
             // back below.
-            Material[] materials = r.sharedMaterials;
+            Material[] materials = targetRenderer.sharedMaterials;
             // Pairs are matched by index, so newMaterials needs at least as many entries as
             // oldMaterials. Pairs apply in order: A→B followed by B→C turns A into C.
             for (int j = 0; j < oldMaterials.Count; j++)
             {
                 ReplaceMaterial(ref materials, oldMaterials[j], newMaterials[j]);
             }
-            r.sharedMaterials = materials;
+            targetRenderer.sharedMaterials = materials;
         }
     }
 
-    public void ReplaceMaterial(ref Material[] array,Material oldMaterial,Material newMaterial)
+    public void ReplaceMaterial(ref Material[] materials,Material oldMaterial,Material newMaterial)
     {
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < materials.Length; i++)
         {
-            if (array[i]== oldMaterial)
+            if (materials[i]== oldMaterial)
             {
-                array[i] = newMaterial;
+                materials[i] = newMaterial;
             }
         }
     }

@@ -36,20 +36,18 @@ public class MedaiPlayerTestDemo : MonoBehaviour
     /// <summary>
     /// 是否静音
     /// </summary>
-    /// <param name="flag"></param>
-    public void ChangeMuteState(bool flag)
+    /// <param name="mute"></param>
+    public void ChangeMuteState(bool mute)
     {
-        Debug.LogError("ChangeMuteState" + flag + " -> " + Time.realtimeSinceStartup);
-        PromotSystem.PromotVideoPlayer.SetMute(scrMedia, flag);
+        Debug.LogError("ChangeMuteState" + mute + " -> " + Time.realtimeSinceStartup);
+        PromotSystem.PromotVideoPlayer.SetMute(scrMedia, mute);
         FreshAudioSourceState();
     }
     private void FreshAudioSourceState()
     {
         if (infoText != null)
         {
-            string s = "";
-            s += " -> mute :" + PromotSystem.PromotVideoPlayer.GetMute(scrMedia);
-            infoText.text = s;
+            infoText.text = " -> mute :" + PromotSystem.PromotVideoPlayer.GetMute(scrMedia);
         }
     }
 
@@ -104,18 +102,18 @@ public class MedaiPlayerTestDemo : MonoBehaviour
         for (int i = 0; i < buttons.Count; i++)
         {
             //note local val
-            Button evt = buttons[i];
-            // evt is copied on each pass. Capturing the shared loop variable i instead would give
+            Button button = buttons[i];
+            // button is copied on each pass. Capturing the shared loop variable i instead would give
             // every listener the final count.
-            evt.onClick.AddListener(() =>
+            button.onClick.AddListener(() =>
             {
-                OnPlayVideoButtonClick(evt);
+                OnPlayVideoButtonClick(button);
             });
             //set name
-            Text name = evt.GetComponentInChildren<Text>();
-            if (name != null)
+            Text label = button.GetComponentInChildren<Text>();
+            if (label != null)
             {
-                name.text = i.ToString();
+                label.text = i.ToString();
             }
         }
     }
@@ -124,26 +122,26 @@ public class MedaiPlayerTestDemo : MonoBehaviour
     {
         for (int i = 0; i < buttons.Count; i++)
         {
-            Text name = buttons[i].GetComponentInChildren<Text>();
-            if (name != null)
+            Text label = buttons[i].GetComponentInChildren<Text>();
+            if (label != null)
             {
                 // Buttons beyond the scanned files read "Null", and OnPlayVideoButtonClick ignores
                 // their clicks.
                 if (i < videoFiles.Count)
                 {
-                    name.text = videoFiles[i];
+                    label.text = videoFiles[i];
                 }
                 else
                 {
-                    name.text = "Null";
+                    label.text = "Null";
                 }
             }
         }
     }
 
-    public void OnPlayVideoButtonClick(Button evt)
+    public void OnPlayVideoButtonClick(Button button)
     {
-        int index = buttons.IndexOf(evt);
+        int index = buttons.IndexOf(button);
         if (index >= 0 && index < videoFiles.Count)
         {
             LoadVideo(videoFolder + "/" + videoFiles[index]);
@@ -166,16 +164,16 @@ public class MedaiPlayerTestDemo : MonoBehaviour
         {
             return;
         }
-        string s = "";
-        s += " ->loop " + scrMedia.isLooping;
-        s += " ->Szie :(" + scrMedia.width + " , " + scrMedia.height + ")";
-        s += " -> texture size " + (scrMedia.texture != null ? (scrMedia.texture.width + "." + scrMedia.texture.height) : " null");
-        s += " ->Speed :" + currentSpeed;
-        s += " ->Duration :(" + scrMedia.frame + " / " + scrMedia.frameCount + ")";
-        s += " \n->State :-> isPlaying " + scrMedia.isPlaying
+        string info = "";
+        info += " ->loop " + scrMedia.isLooping;
+        info += " ->Szie :(" + scrMedia.width + " , " + scrMedia.height + ")";
+        info += " -> texture size " + (scrMedia.texture != null ? (scrMedia.texture.width + "." + scrMedia.texture.height) : " null");
+        info += " ->Speed :" + currentSpeed;
+        info += " ->Duration :(" + scrMedia.frame + " / " + scrMedia.frameCount + ")";
+        info += " \n->State :-> isPlaying " + scrMedia.isPlaying
                 + "-> isPaused " + scrMedia.isPaused
                 + "-> isPrepared " + scrMedia.isPrepared;
-        stateInfoText.text = s;
+        stateInfoText.text = info;
     }
 
     public void ChangeToStreamFolder()

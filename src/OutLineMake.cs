@@ -57,7 +57,7 @@ public class OutLineMake : MonoBehaviour
 	{
 		for (int i = 0; i < this.outlineMeshFilters.Length; i++)
 		{
-			if ((Object)this.outlineMeshFilters[i] != (Object)null)
+			if (this.outlineMeshFilters[i] != null)
 			{
 				// The mesh is re-copied every frame so the outline follows changes to the source
 				// mesh.

@@ -303,9 +303,7 @@ public class ScrollRectAdjust : MonoBehaviour
         float axisPadding = GetPaddingValue(gridLayoutGroup, axis);
         // Rows needed are rounded up. Example: 10 items with 4 per row need 3 rows, so the size is
         // 3*100 + 2*10 + padding.
-        float result = GetMinLayoutSize(Mathf.CeilToInt(1f * elementCount / maxElementCount), axisSize, axisSpacing, axisPadding + additionLayoutSize);
-
-        return result;
+        return GetMinLayoutSize(Mathf.CeilToInt(1f * elementCount / maxElementCount), axisSize, axisSpacing, axisPadding + additionLayoutSize);
     }
 
     public static float GetMinLayoutSize(int elementCount, float elementSize, float elementSpace, float layoutPadding)
@@ -320,16 +318,16 @@ public class ScrollRectAdjust : MonoBehaviour
         return Mathf.FloorToInt((layoutSize - layoutPadding + elementSpace) / (elementSize + elementSpace));
     }
 
-    public static float GetPaddingValue(LayoutGroup gridLayoutGroup, RectTransform.Axis axis)
+    public static float GetPaddingValue(LayoutGroup layoutGroup, RectTransform.Axis axis)
     {
         if (axis == RectTransform.Axis.Horizontal)
         {
             // Both sides are summed, because the padding adds to the total length along that axis.
-            return gridLayoutGroup.padding.left + gridLayoutGroup.padding.right;
+            return layoutGroup.padding.left + layoutGroup.padding.right;
         }
         else
         {
-            return gridLayoutGroup.padding.top + gridLayoutGroup.padding.bottom;
+            return layoutGroup.padding.top + layoutGroup.padding.bottom;
         }
     }
 
@@ -385,6 +383,6 @@ public class ScrollRectAdjust : MonoBehaviour
             currentLine = currentLine - 1;
         }
 
-        return Mathf.Clamp(1.0f * currentLine / lineCount, 0, 1);
+        return Mathf.Clamp(currentLine / lineCount, 0, 1);
     }
 }

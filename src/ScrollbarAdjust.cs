@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// transparent area widened across the bar. While dragging, the clone's position sets the scrollbar
 /// value; otherwise the clone follows the value.
 /// </summary>
-public class ScrollbarAdjust : MonoBehaviour, IDragHandler, IEventSystemHandler, IEndDragHandler,IPointerUpHandler,IPointerDownHandler
+public class ScrollbarAdjust : MonoBehaviour, IDragHandler, IEndDragHandler,IPointerUpHandler,IPointerDownHandler
 {
     public Scrollbar scrollbar;
     public ScrollRect scrollRect;
@@ -120,7 +120,7 @@ public class ScrollbarAdjust : MonoBehaviour, IDragHandler, IEventSystemHandler,
     /// </summary>
     void Update()
     {
-        if (drag == false)
+        if (!drag)
         {
             AdjustRect();
         }
@@ -208,11 +208,11 @@ public class ScrollbarAdjust : MonoBehaviour, IDragHandler, IEventSystemHandler,
         // = 1. At size 1 nothing scrolls, so the value stays.
         if (scrollbar.size >= 1)
             return scrollbar.value;
-        return (((offset / length) / (1 - scrollbar.size)) + 0.5f);
+        return offset / length / (1 - scrollbar.size) + 0.5f;
     }
     public float MaxOffsetValue()
     {
-        return ((1 - scrollbar.size) * 0.5f);
+        return (1 - scrollbar.size) * 0.5f;
     }
 
     public void UpDateScrollRect()

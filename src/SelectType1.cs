@@ -7,7 +7,7 @@ using DG.Tweening;
 /// Pages a RectTransform by dragging and eases it to the current page otherwise. Page n sits at the
 /// rest position minus n * pageDistance on the active axis.
 /// </summary>
-public class SelectType1 : PageSelect, IDragHandler, IEventSystemHandler, IEndDragHandler, IPointerUpHandler, IPointerDownHandler
+public class SelectType1 : PageSelect, IDragHandler, IEndDragHandler, IPointerUpHandler, IPointerDownHandler
 {
     public float moveScale = 3f;
     public float moveSpeed = 5f;
@@ -20,7 +20,7 @@ public class SelectType1 : PageSelect, IDragHandler, IEventSystemHandler, IEndDr
     public RectTransform rectTransfrom;
     private Vector2 oldPosition;
     private Vector2 oldAnchoredPosition;
-    private Vector2 vec = Vector2.zero;
+    private Vector2 lastDragDelta = Vector2.zero;
     private int oldPage;
 
     private void Awake()
@@ -49,24 +49,24 @@ public class SelectType1 : PageSelect, IDragHandler, IEventSystemHandler, IEndDr
         }
         if (this.moveX)
         {
-            // vec holds the last drag delta; a fast final swipe right or up goes back a page, left
+            // lastDragDelta holds the last drag delta; a fast final swipe right or up goes back a page, left
             // or down goes forward.
-            if (vec.x > movePageByDragSpeed)
+            if (lastDragDelta.x > movePageByDragSpeed)
             {
                 this.nowPage--;
             }
-            if (vec.x < -movePageByDragSpeed)
+            if (lastDragDelta.x < -movePageByDragSpeed)
             {
                 this.nowPage++;
             }
         }
         if (this.moveY)
         {
-            if (vec.y > movePageByDragSpeed)
+            if (lastDragDelta.y > movePageByDragSpeed)
             {
                 this.nowPage--;
             }
-            if (vec.y < -movePageByDragSpeed)
+            if (lastDragDelta.y < -movePageByDragSpeed)
             {
                 this.nowPage++;
             }
@@ -120,7 +120,7 @@ public class SelectType1 : PageSelect, IDragHandler, IEventSystemHandler, IEndDr
         {
             if (this.moveX)
             {
-                if (this.rectTransfrom.anchoredPosition.x - this.oldAnchoredPosition.x < -((float)(this.maxPage - 1) * this.pageDistance))
+                if (this.rectTransfrom.anchoredPosition.x - this.oldAnchoredPosition.x < -((this.maxPage - 1) * this.pageDistance))
                 {
                     vector = this.rectTransfrom.anchoredPosition;
                     vector.x = -(float)(this.maxPage - 1) * this.pageDistance + this.oldAnchoredPosition.x;
@@ -135,7 +135,7 @@ public class SelectType1 : PageSelect, IDragHandler, IEventSystemHandler, IEndDr
             }
             if (this.moveY)
             {
-                if (this.rectTransfrom.anchoredPosition.y - this.oldAnchoredPosition.y < -((float)(this.maxPage - 1) * this.pageDistance))
+                if (this.rectTransfrom.anchoredPosition.y - this.oldAnchoredPosition.y < -((this.maxPage - 1) * this.pageDistance))
                 {
                     vector = this.rectTransfrom.anchoredPosition;
                     vector.y = -(float)(this.maxPage - 1) * this.pageDistance + this.oldAnchoredPosition.y;
@@ -151,7 +151,7 @@ public class SelectType1 : PageSelect, IDragHandler, IEventSystemHandler, IEndDr
         }
         // Update does no snapping while this is true.
         this.draging = eventData.dragging;
-        this.vec = eventData.delta;
+        this.lastDragDelta = eventData.delta;
     }
 
     private void Update()

@@ -53,12 +53,12 @@ public class TextureUtility : MonoBehaviour
             {
                 // Maps the logo pixel to source coordinates according to the anchor.
                 GetIndex(ref logoAnchor, ref logoTexture, ref source, ref x, ref y, out tX, out tY);
-                var iColor = source.GetPixel(tX, tY);
-                var combineColor = logoColors[LengthIndex(logoTexture.width, logoTexture.height, x , y )];
+                var sourcePixel = source.GetPixel(tX, tY);
+                var logoPixel = logoColors[LengthIndex(logoTexture.width, logoTexture.height, x , y )];
 
                 // Uses row-major indexing (y * width + x), which matches the row order of the
                 // GetPixels array.
-                sourceColors[LengthIndex(source.width, source.height, tX, tY)] = (CaculateCombineColor(iColor, combineColor, logoAlpha));
+                sourceColors[LengthIndex(source.width, source.height, tX, tY)] = (CaculateCombineColor(sourcePixel, logoPixel, logoAlpha));
             }
         }
 
@@ -136,7 +136,7 @@ public class TextureUtility : MonoBehaviour
             {
                 // Samples at j/width and i/height, which is the lower-left corner of each target
                 // pixel. For width 4, u is 0, 0.25, 0.5 and 0.75.
-                Color newColor = source.GetPixelBilinear((float)j / (float)result.width, (float)i / (float)result.height);
+                Color newColor = source.GetPixelBilinear((float)j / result.width, (float)i / result.height);
                 result.SetPixel(j, i, newColor);
             }
         }

@@ -123,11 +123,11 @@ namespace PromotSystem
                 FreshPositions();
             }
         }
-        public void SetPointState(Image item, bool flag, bool ignorePreState = false)
+        public void SetPointState(Image item, bool isOn, bool ignorePreState = false)
         {
             if (spriteChangeState)
             {
-                var sprite = flag ? spriteOn : spriteOff;
+                var sprite = isOn ? spriteOn : spriteOff;
                 // Unchanged sprites are skipped so that alwayFreshPointState does not call
                 // SetNativeSize every frame.
                 if (ignorePreState || item.sprite != sprite)
@@ -141,7 +141,7 @@ namespace PromotSystem
             }
             if (colorChangeState)
             {
-                var color = flag ? colorOn : colorOff;
+                var color = isOn ? colorOn : colorOff;
                 if (ignorePreState || item.color != color)
                 {
                     item.color = color;
@@ -152,7 +152,7 @@ namespace PromotSystem
         [ContextMenu("FreshPositions")]
         public void FreshPositions()
         {
-            if (scrollPageSelect == null || setPointPosiiton == false)
+            if (scrollPageSelect == null || !setPointPosiiton)
             {
                 return;
             }
@@ -245,10 +245,10 @@ namespace PromotSystem
 
             for (int index = 0; index < list.Count; index++)
             {
-                bool flag = index < count;
-                if (list[index].gameObject.activeSelf != flag)
+                bool active = index < count;
+                if (list[index].gameObject.activeSelf != active)
                 {
-                    list[index].gameObject.SetActive(flag);
+                    list[index].gameObject.SetActive(active);
                 }
             }
             return list;

@@ -10,7 +10,7 @@ namespace PromotSystem
     /// Dragging updates nowPage live, release eases to the page position, and a short fast drag
     /// steps one page.
     /// </summary>
-    public class PromotScrollListPageSelect : MonoBehaviour, IEventSystemHandler, IDragHandler, IEndDragHandler
+    public class PromotScrollListPageSelect : MonoBehaviour, IDragHandler, IEndDragHandler
     {
 
         public PromotScrollList scrollList;
@@ -295,16 +295,16 @@ namespace PromotSystem
 
             SetMaxPage((scrollList!=null && scrollList.infos!=null)? scrollList.infos.Count:0);
         }
-        public void SetMaxPage(int _totalCount, int countPerPage)
+        public void SetMaxPage(int totalCount, int countPerPage)
         {
             pageElementCount = countPerPage;
-            SetMaxPage(_totalCount);
+            SetMaxPage(totalCount);
         }
-        public void SetMaxPage(int _totalCount)
+        public void SetMaxPage(int totalCount)
         {
             // Ceiling division: 7 items at 3 per page give 3 pages, and 0 items end up as 1 page.
             // pageElementCount must be positive.
-            maxPage = (_totalCount - 1) / pageElementCount + 1;
+            maxPage = (totalCount - 1) / pageElementCount + 1;
         }
         public void PageStep(int step)
         {
@@ -369,9 +369,9 @@ namespace PromotSystem
         {
             set
             {
-                Vector2 oldValue = scrollRect.content.anchoredPosition3D;
-                SetValue(ref oldValue, scrollRect, value);
-                scrollRect.content.anchoredPosition3D = oldValue;
+                Vector2 position = scrollRect.content.anchoredPosition3D;
+                SetValue(ref position, scrollRect, value);
+                scrollRect.content.anchoredPosition3D = position;
             }
         }
         public static void SetValue(ref Vector2 vector, ScrollRect scrollRect, float value)

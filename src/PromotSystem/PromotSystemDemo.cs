@@ -108,9 +108,9 @@ public class PromotSystemDemo : MonoBehaviour
         });
     }
 
-    public void ChangePlatform(DropDownItem evt)
+    public void ChangePlatform(DropDownItem item)
     {
-        manager.platform = evt.GetEnumValue<PromotPlatformType>();
+        manager.platform = item.GetEnumValue<PromotPlatformType>();
         Init();
     }
     public void Init()
@@ -133,9 +133,9 @@ public class PromotSystemDemo : MonoBehaviour
         }
     }
 
-    public void ChangeBundle(DropDownItem evt)
+    public void ChangeBundle(DropDownItem item)
     {
-        ChangeBundle(evt.Value);
+        ChangeBundle(item.Value);
     }
     public void ChangeBundle(string bundle)
     {
@@ -143,18 +143,18 @@ public class PromotSystemDemo : MonoBehaviour
         manager.Init(true);
     }
 
-    public void ChangeBannerType(DropDownItem evt)
+    public void ChangeBannerType(DropDownItem item)
     {
         // The parsed value is written straight into ShowOption, and the banner reloads only when
         // parsing succeeded.
-        if (evt.TryGetEnumValue(ref bannerAdItem.ShowOption.Size))
+        if (item.TryGetEnumValue(ref bannerAdItem.ShowOption.Size))
         {
             CheckReload();
         }
     }
-    public void ChangeBannerPosition(DropDownItem evt)
+    public void ChangeBannerPosition(DropDownItem item)
     {
-        if (evt.TryGetEnumValue(ref bannerAdItem.ShowOption.Position))
+        if (item.TryGetEnumValue(ref bannerAdItem.ShowOption.Position))
         {
             CheckReload();
         }
