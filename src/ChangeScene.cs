@@ -50,11 +50,11 @@ public class ChangeScene : MonoBehaviour
     {
         float newTime = Time.realtimeSinceStartup;
         // Uses real time, so the fade still runs while Time.timeScale is zero.
-        float dis = newTime - (float)lastTime;
+        float elapsed = newTime - (float)lastTime;
         if (isOut)
         {
             // addtime is alpha per second: 2 gives 0.5 s to full opacity and 0.5 s back.
-            nowalpha += dis * addtime;
+            nowalpha += elapsed * addtime;
             if (nowalpha >= 1)
             {
                 nowalpha = 1;
@@ -66,7 +66,7 @@ public class ChangeScene : MonoBehaviour
         else
         {
             // The load's own time is not faded, so a slow load does not skip the fade-out.
-            nowalpha -= fadingOut ? dis * addtime : 0;
+            nowalpha -= fadingOut ? elapsed * addtime : 0;
             fadingOut = true;
             if (nowalpha <= 0)
             {
@@ -82,10 +82,10 @@ public class ChangeScene : MonoBehaviour
     public void OnGUI()
     {
         GUI.depth = 0;  // 控制GUI深度为最高，展示的UI最上层
-        Color oldOGUI = GUI.color;
+        Color oldColor = GUI.color;
         GUI.color = new Color(1, 1, 1, nowalpha);
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), image);
-        GUI.color = oldOGUI;
+        GUI.color = oldColor;
     }
 
     /// <summary>
@@ -99,12 +99,12 @@ public class ChangeScene : MonoBehaviour
         // below.
         if (!GameObject.Find("changer"))
         {
-            GameObject temp = Instantiate(Resources.Load("changer")) as GameObject;
+            GameObject changer = Instantiate(Resources.Load("changer")) as GameObject;
             // Kept through the load so the fade-out can run in the next scene.
-            DontDestroyOnLoad(temp);
-            temp.GetComponent<ChangeScene>().addtime = caddtime;
-            temp.GetComponent<ChangeScene>().loadName = scenename;
-            temp.name = "changer";
+            DontDestroyOnLoad(changer);
+            changer.GetComponent<ChangeScene>().addtime = caddtime;
+            changer.GetComponent<ChangeScene>().loadName = scenename;
+            changer.name = "changer";
         }
     }
 }

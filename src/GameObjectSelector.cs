@@ -229,8 +229,7 @@ public class GameObjectSelector : MonoBehaviour
         // The D width equals the count's own digit count, so 7 children gives ":7" and 12 gives
         // ":12".
         int idLength = targetGameObject.transform.childCount.ToString().Length;
-        oldName = (index == -1) ? (oldName + ":" + targetGameObject.transform.childCount.ToString("D" + idLength)) : (oldName.Substring(0, index) + ":" + targetGameObject.transform.childCount.ToString("D" + idLength));
-        targetGameObject.name = oldName;
+        targetGameObject.name = (index == -1) ? (oldName + ":" + targetGameObject.transform.childCount.ToString("D" + idLength)) : (oldName.Substring(0, index) + ":" + targetGameObject.transform.childCount.ToString("D" + idLength));
     }
 
     /// <summary>

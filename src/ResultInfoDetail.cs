@@ -131,14 +131,14 @@ public class ResultInfoDetail : MonoBehaviour
         SoundSetting.StopSound(numbeAnimSound);
     }
 
-    public void ChangeNumber(Text text, float oldNumber, float targetNumber, string headStr, float numberAnimDuration)
+    public void ChangeNumber(Text text, float oldNumber, float targetNumber, string headStr, float duration)
     {
         if (text == null)
         {
             return;
         }
         // The final value is written at once when there is no duration or the text is inactive.
-        if (numberAnimDuration <= 0 || !text.gameObject.activeSelf || !text.gameObject.activeInHierarchy)
+        if (duration <= 0 || !text.gameObject.activeSelf || !text.gameObject.activeInHierarchy)
         {
             if (infoType == ResultInfoDetailType.TimeSeperateInfo)
             {
@@ -152,11 +152,11 @@ public class ResultInfoDetail : MonoBehaviour
         }
         if (infoType == ResultInfoDetailType.TimeSeperateInfo)
         {
-            TextNumberChangeAnim.ChangeNumber(GetTimeText, text, oldNumber, targetNumber, numberAnimDuration, headStr);
+            TextNumberChangeAnim.ChangeNumber(GetTimeText, text, oldNumber, targetNumber, duration, headStr);
         }
         else
         {
-            TextNumberChangeAnim.ChangeNumber(text, oldNumber, targetNumber, numberAnimDuration, headStr);
+            TextNumberChangeAnim.ChangeNumber(text, oldNumber, targetNumber, duration, headStr);
         }
     }
 
@@ -164,9 +164,9 @@ public class ResultInfoDetail : MonoBehaviour
     {
         // Example: 125.7 gives "02:05", with fractions dropped. Minutes are not capped, so 6000
         // gives "100:00".
-        int m = (int)(value / 60);
-        int s = (int)(value - m * 60);
-        return m.ToString("00") + ":" + s.ToString("00");
+        int minutes = (int)(value / 60);
+        int seconds = (int)(value - minutes * 60);
+        return minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     /// <summary>

@@ -34,7 +34,6 @@ public class SelectorComponentCondition : SelectorCondition
                 // Stepping back after RemoveAt keeps the item that shifted into slot i from being
                 // skipped.
                 i--;
-                continue;
             }
         }
 

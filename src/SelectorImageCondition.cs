@@ -58,16 +58,16 @@ public class SelectorImageCondition : SelectorCondition
             Image tempImage = targetSelector.results[i] as Image;
             // Stays true unless the sprite matches one of the expected sprites; only unmatched
             // images are removed.
-            bool flag = true;
+            bool noMatch = true;
             for (int j = 0; j < expectSpriteList.Count; j++)
             {
                 if (tempImage.sprite == expectSpriteList[j])
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

@@ -75,16 +75,16 @@ public class SelectorMeshFilterCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
             MeshFilter tempMeshFilter = targetSelector.results[i] as MeshFilter;
-            bool flag = true;
+            bool noMatch = true;
             for (int j = 0; j < expectMeshList.Count; j++)
             {
                 if (tempMeshFilter.sharedMesh == expectMeshList[j])
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;
@@ -113,17 +113,17 @@ public class SelectorMeshFilterCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
             MeshFilter tempMeshFilter = targetSelector.results[i] as MeshFilter;
-            bool flag = true;
+            bool noMatch = true;
             // An empty word in expectWords matches every name and so keeps every result.
             for (int j = 0; j < expectWords.Count; j++)
             {
                 if (tempMeshFilter.sharedMesh != null && tempMeshFilter.sharedMesh.name.Contains(expectWords[j]))
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

@@ -64,17 +64,17 @@ public class SelectorNameCondition : SelectorCondition
             // Objects without a parent are always kept by the parent filter.
             if (targetSelector.results[i].transform.parent != null)
             {
-                bool flag = true;
+                bool noMatch = true;
                 for (int j = 0; j < parentWords.Count; j++)
                 {
                     // Only the direct parent's name is checked, not higher ancestors.
                     if (targetSelector.results[i].transform.parent.name.ToUpper().Contains(parentWords[j].ToUpper()))
                     {
-                        flag = false;
+                        noMatch = false;
                         break;
                     }
                 }
-                if (flag)
+                if (noMatch)
                 {
                     targetSelector.results.RemoveAt(i);
                     i--;
@@ -86,17 +86,17 @@ public class SelectorNameCondition : SelectorCondition
     {
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
-            bool flag = true;
+            bool noMatch = true;
             for (int j = 0; j < expectWords.Count; j++)
             {
                 // An empty word in expectWords matches every name and keeps every result.
                 if (targetSelector.results[i].name.ToUpper().Contains(expectWords[j].ToUpper()))
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

@@ -86,16 +86,16 @@ public class SelectorRendererCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
             Renderer tempRender = targetSelector.results[i] as Renderer;
-            bool flag = true;
+            bool noMatch = true;
             for (int j = 0; j < expectMaterialList.Count; j++)
             {
                 if (ContainTargetMaterial(tempRender, expectMaterialList[j]))
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;
@@ -138,16 +138,16 @@ public class SelectorRendererCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
             Renderer tempRender = targetSelector.results[i] as Renderer;
-            bool flag = true;
+            bool noMatch = true;
             for (int j = 0; j < expectTextureList.Count; j++)
             {
                 if (ContainTargetTexture(tempRender, targetPropertyName, expectTextureList[j]))
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;
@@ -193,16 +193,16 @@ public class SelectorRendererCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
             Renderer tempRender = targetSelector.results[i] as Renderer;
-            bool flag = true;
+            bool noMatch = true;
             for (int j = 0; j < expectShaderList.Count; j++)
             {
                 if (ContainTargetShader(tempRender, expectShaderList[j]))
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

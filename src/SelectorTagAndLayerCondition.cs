@@ -63,21 +63,21 @@ public class SelectorTagAndLayerCondition : SelectorCondition
             }
         }
     }
-    private void CullObjectByExpectTag(List<string> expectTags)
+    private void CullObjectByExpectTag(List<string> expectTagList)
     {
         for (int i = 0; i < targetSelector.results.Count; i++)
         {
-            bool flag = true;
-            for (int j = 0; j < expectTags.Count; j++)
+            bool noMatch = true;
+            for (int j = 0; j < expectTagList.Count; j++)
             {
                 // An empty string in expectTags matches every tag and keeps every result.
-                if (targetSelector.results[i].tag.Contains(expectTags[j]))
+                if (targetSelector.results[i].tag.Contains(expectTagList[j]))
                 {
-                    flag = false;
+                    noMatch = false;
                     break;
                 }
             }
-            if (flag)
+            if (noMatch)
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

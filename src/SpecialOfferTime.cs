@@ -133,9 +133,9 @@ public class SpecialOfferTime : MonoBehaviour {
         // ChangeNext runs once per showing, because hideSpecialOffer resets hasChange.
         if (!hasChange) {
             hasChange = true;
-            SpecialChangeInTurn question = special.GetComponent<SpecialChangeInTurn>();// 运行特惠车的切换类
-            if (question != null) {
-                question.ChangeNext();
+            SpecialChangeInTurn changeInTurn = special.GetComponent<SpecialChangeInTurn>();// 运行特惠车的切换类
+            if (changeInTurn != null) {
+                changeInTurn.ChangeNext();
             }
         }
     }
@@ -186,12 +186,12 @@ public class SpecialOfferTime : MonoBehaviour {
         }
         string thisTime = "";
         if (time < 3600) {
-            int m = (int)(time / 60);
-            int ms = (int)(time - m * 60);
-            thisTime = string.Format("{0:D2}:{1:D2}", m, ms);
+            int minutes = (int)(time / 60);
+            int seconds = (int)(time - minutes * 60);
+            thisTime = string.Format("{0:D2}:{1:D2}", minutes, seconds);
         } else {
-            TimeSpan sp = System.TimeSpan.FromSeconds(time);
-            thisTime = string.Format("{0:D2}:{1:D2}:{2:D2}", sp.Hours, sp.Minutes, sp.Seconds);
+            TimeSpan span = System.TimeSpan.FromSeconds(time);
+            thisTime = string.Format("{0:D2}:{1:D2}:{2:D2}", span.Hours, span.Minutes, span.Seconds);
         }
         return thisTime;
     }

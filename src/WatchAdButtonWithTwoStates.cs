@@ -70,11 +70,11 @@ public class WatchAdButtonWithTwoStates : SDKComponent
 		preAdStateFalg = adStateFlag;
 	}
 
-	public static void ToggleActive(GameObject target, bool flag)
+	public static void ToggleActive(GameObject target, bool active)
 	{
-		if (target != null && target.gameObject.activeSelf != flag)
+		if (target != null && target.activeSelf != active)
 		{
-			target.gameObject.SetActive(flag);
+			target.SetActive(active);
 		}
 	}
 

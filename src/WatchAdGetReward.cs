@@ -86,16 +86,16 @@ public class WatchAdGetReward : SDKComponent
 		nowAdState = SDKManager.Instance().IsRewardAdReady();
 		if (wait)
 		{
-			// Time is counted in seconds since 0001-01-01, so it runs on across a new year, and cha
+			// Time is counted in seconds since 0001-01-01, so it runs on across a new year, and secondsLeft
 			// is the seconds left. For example, 125 seconds left shows "02:05".
-			float cha = (float)(lastTime - System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond);
-			int f = (int)(cha / 60);
-			int m = (int)(cha - f * 60);
+			float secondsLeft = (float)(lastTime - System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond);
+			int minutes = (int)(secondsLeft / 60);
+			int seconds = (int)(secondsLeft - minutes * 60);
 
 
 			if (text != null)
-				text.text = f.ToString("00") + ":" + m.ToString("00");
-			if (cha <= 0)
+				text.text = minutes.ToString("00") + ":" + seconds.ToString("00");
+			if (secondsLeft <= 0)
 			{
 				wait = false;
 				PlayerPrefs.SetInt(keyWord + "CanWatch", 1);
@@ -120,11 +120,11 @@ public class WatchAdGetReward : SDKComponent
 		ToggleButton(waitAdButton, wait);
 	}
 
-	public static void ToggleButton(Button target, bool flag)
+	public static void ToggleButton(Button target, bool active)
 	{
-		if (target != null && target.gameObject.activeSelf != flag)
+		if (target != null && target.gameObject.activeSelf != active)
 		{
-			target.gameObject.SetActive(flag);
+			target.gameObject.SetActive(active);
 		}
 	}
 

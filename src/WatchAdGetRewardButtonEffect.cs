@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class WatchAdGetRewardButtonEffect : MonoBehaviour, IPointerDownHandler, IEventSystemHandler, IPointerUpHandler
+public class WatchAdGetRewardButtonEffect : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
 	public bool clickEffect = true;
 	public bool IsAnimate = true;

@@ -11,11 +11,11 @@ namespace BRAVONIA.UI
         /// </summary>
         public static GameObject CopyObj(GameObject prefab, Transform parent)
         {
-            GameObject obj = Object.Instantiate(prefab);
-            obj.transform.SetParent(parent, false);
-            obj.transform.localScale = prefab.transform.localScale;
-            obj.SetActive(true);
-            return obj;
+            GameObject copy = Object.Instantiate(prefab);
+            copy.transform.SetParent(parent, false);
+            copy.transform.localScale = prefab.transform.localScale;
+            copy.SetActive(true);
+            return copy;
         }
 
         /// <summary>

@@ -36,12 +36,12 @@ namespace BRAVONIA.UI
             // garage". data.Key must not be empty, or Substring throws.
             itemAnalyticsKey = AnalyticsEvent.GetFullAnalyticsKeyName(menuAnalyticsName, data.Key.Substring(data.Key.Length - 1) + "-Class garage");
 
-            WatchAdButtonWithTwoStates watchAd = (watchAdButton == null ? null : watchAdButton.GetComponent<WatchAdButtonWithTwoStates>());
+            WatchAdButtonWithTwoStates adButtonStates = (watchAdButton == null ? null : watchAdButton.GetComponent<WatchAdButtonWithTwoStates>());
 
-            if (watchAd != null)
+            if (adButtonStates != null)
             {
                 // The ad button logs under the same key with " ad" appended.
-                watchAd.analyticsKeyWord = itemAnalyticsKey + " ad";
+                adButtonStates.analyticsKeyWord = itemAnalyticsKey + " ad";
             }
         }
 

@@ -54,9 +54,9 @@ namespace BRAVONIA.UI
             // SetUpdate(true), and the true passed to DelayedCall, run on unscaled time, so the
             // animation still plays while timeScale is 0.
             canvasGroup.DOFade(1, _time).SetUpdate(true);
-            _icon.transform.localRotation = center.transform.localRotation;
-            _icon.transform.DOMove(center.transform.position, _time).SetUpdate(true);
-            _icon.transform.DOScale(center.transform.localScale, _time).SetUpdate(true).OnComplete(() =>
+            _icon.transform.localRotation = center.localRotation;
+            _icon.transform.DOMove(center.position, _time).SetUpdate(true);
+            _icon.transform.DOScale(center.localScale, _time).SetUpdate(true).OnComplete(() =>
             {
                 light.SetActive(true);
                 bgImage.enabled = true;
@@ -81,7 +81,7 @@ namespace BRAVONIA.UI
             // The copy is reparented keeping its world position, then its local scale is reset to
             // the source's.
             GameObject _icon = GameObject.Instantiate(_Obj, _Obj.transform.position, _Obj.transform.rotation);
-            _icon.gameObject.SetActive(true);
+            _icon.SetActive(true);
             _icon.transform.SetParent(transform);
             _icon.transform.localScale = _Obj.transform.localScale;
             return _icon;
